@@ -84,4 +84,13 @@ namespace Evritra.Portal
         NetworkError = 2,
         UnknownError = 3,
     }
+
+    /// <summary>
+    /// Special folder ids of SHGetSpecialFolderPath.
+    /// </summary>
+    public enum CSIDLs
+    {
+        STARTMENU = 0x0B,
+        COMMON_STARTMENU = 0x16,
+    }
 }

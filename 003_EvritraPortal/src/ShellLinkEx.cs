@@ -1,4 +1,5 @@
 using System.Text;
+using System.Runtime.InteropServices.ComTypes;
 
 namespace Evritra.Portal
 {

@@ -119,7 +119,7 @@ namespace Evritra.Portal.Controlers
                         popMessageInfo = _popupMsgList[0];
                         if (PopupingMessage != null)
                         {
-                            PopupingMessage(this, new PopupMessageEventArgs(popMessageInfo));
+                            PopupingMessage(this, new Commu.ReceivedPopupMessageEventArgs(popMessageInfo));
                         }
                         // The message is removed only after the event returns. If a handler
                         // throws, the message stays at the head of the queue and is raised again
@@ -282,7 +282,7 @@ namespace Evritra.Portal.Controlers
         #endregion
 
         #region 弹出冒泡消息事件
-        public event System.EventHandler<PopupMessageEventArgs> PopupingMessage;
+        public event System.EventHandler<Commu.ReceivedPopupMessageEventArgs> PopupingMessage;
         #endregion
     }
 }

@@ -84,7 +84,7 @@ namespace Evritra.Portal.Log {
                         bool shouldDeleted = false;
                         // ContentError counts as final: the file is removed like a successful
                         // upload, while network or unknown errors keep it for a later run.
-                        if (result == ServiceUploadResult.OK) {
+                        if (result == ServiceUploadResult.Success) {
                             Logger.GetInstance().WriteLog(LogType.Info, "[收集软件日志]文件{0}上传成功。", file);
                             shouldDeleted = true;
                         }
