@@ -214,7 +214,7 @@ namespace Evritra.MelneVo.Common
 
         public static InstallResult CheckInstalled(string installPath)
         {
-            InstallResult result = InstallResult.Fail;
+            InstallResult result = InstallResult.Failed;
             string installLogPath = Path.Combine(installPath, "Setup.log");
             // The log is read as an INI file. Default 1 means a missing log or key counts as
             // failure, and only ResultCode 0 means success.
@@ -222,7 +222,7 @@ namespace Evritra.MelneVo.Common
             switch (code)
             {
                 case 0:
-                    result = InstallResult.Success;
+                    result = InstallResult.Succeed;
                     break;
             }
             return result;
@@ -327,7 +327,7 @@ namespace Evritra.MelneVo.Common
             string xmlPath = Path.Combine(path, "widgetinfo.xml");
             if (File.Exists(xmlPath))
             {
-                return ((int)SoftwareCategoryType.Widget).ToString();
+                return ((int)CategoryType.Widget).ToString();
             }
             if (!string.IsNullOrEmpty(categoryType))
             {

@@ -30,11 +30,11 @@ namespace Evritra.MelneVo.Common
             // An empty or null userId counts as logged out, so this method also serves for logout.
             if (string.IsNullOrEmpty(userId))
             {
-                User.LoginMode = LoginMode.NONE;
+                User.LoginMode = LoginMode.Logout;
             }
             else
             {
-                User.LoginMode = LoginMode.LOGINED;
+                User.LoginMode = LoginMode.Login;
             }
         }
 
@@ -55,7 +55,7 @@ namespace Evritra.MelneVo.Common
             // The URL is built before the token is cleared below, because it needs the old token.
             string requtestUrl = string.Format(CommonValue.LogoutURL, User.CurrentUser.Token);
             //注销用户
-            User.LoginMode = LoginMode.NONE;
+            User.LoginMode = LoginMode.Logout;
             User.CurrentUser.ID = string.Empty;
             User.CurrentUser.Token = string.Empty;
             try
@@ -78,10 +78,10 @@ namespace Evritra.MelneVo.Common
         public static void ShutDownUser()
         {
             // Only a user who is logged in or offline becomes OUTLINE; NONE stays NONE.
-            if (User.LoginMode != LoginMode.NONE)
+            if (User.LoginMode != LoginMode.Logout)
             {
                 //注销用户
-                User.LoginMode = LoginMode.OUTLINE;
+                User.LoginMode = LoginMode.ShutDown;
             }
         }
 
@@ -94,7 +94,7 @@ namespace Evritra.MelneVo.Common
             bool needLogin = true;
             // Shows a modal prompt as a side effect, so this must be called on the UI thread. The
             // variable is true when the user is logged in.
-            if (User.LoginMode != LoginMode.LOGINED)
+            if (User.LoginMode != LoginMode.Login)
             {
                 new PromptMessageWindow(LanguageHelper.RetrieveValue("System_LoginInfomation_NotifyNoLogin"), PromptMessageMode.Information).ShowDialog();
                 needLogin = false;

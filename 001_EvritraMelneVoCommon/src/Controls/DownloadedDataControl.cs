@@ -131,7 +131,7 @@ namespace Evritra.MelneVo.Common.Controls
                     return;
 
                 if (File.Exists(downloadedSoftware.SavePath)
-                 && (downloadedSoftware.SoftStatus == SoftStatus.InstallFail || downloadedSoftware.SoftStatus == SoftStatus.Installing))
+                 && (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing))
                 {
                     this.DownloadedInstall();
                 }
@@ -155,8 +155,8 @@ namespace Evritra.MelneVo.Common.Controls
                 }
                 else
                 {
-                    downloadedSoftware.SoftStatus = SoftStatus.Installed;
-                    SetInstallButtonEnable(InstallStatus.Installed);
+                    downloadedSoftware.SoftStatus = SoftStatus.InstallSucceed;
+                    SetInstallButtonEnable(InstallStatus.InstallSucceed);
                     DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
                 }
             });
@@ -186,50 +186,50 @@ namespace Evritra.MelneVo.Common.Controls
             {
                 this.Invoke(new MethodInvoker(() =>
                     {
-                        if (e.State == DownloadState.Downloaded)
+                        if (e.State == DownloadState.DownloadSucceed)
                         {
                             this.btnStart.Visible = false;
                             this.btnStop.Visible = false;
                             this.progressBar.Visible = false;
                         }
-                        if (e.State == DownloadState.Stopped)
+                        if (e.State == DownloadState.DownloadPaused)
                         {
                             this.btnStart.Visible = true;
                             this.btnStop.Visible = false;
-                            downloadedSoftware.SoftStatus = SoftStatus.Paused;
+                            downloadedSoftware.SoftStatus = SoftStatus.DownloadPaused;
                             this.blDownloading = false;
                         }
-                        if (e.State == DownloadState.Error)
+                        if (e.State == DownloadState.DownloadFailed)
                         {
                             this.Downloading = false;
                             this.btnStart.Visible = true;
                             this.btnStop.Visible = false;
-                            downloadedSoftware.SoftStatus = SoftStatus.Paused;
+                            downloadedSoftware.SoftStatus = SoftStatus.DownloadPaused;
                             DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
                         }
                     }));
             }
             else
             {
-                if (e.State == DownloadState.Downloaded)
+                if (e.State == DownloadState.DownloadSucceed)
                 {
                     this.btnStart.Visible = false;
                     this.btnStop.Visible = false;
                     this.progressBar.Visible = false;
                 }
-                if (e.State == DownloadState.Stopped)
+                if (e.State == DownloadState.DownloadPaused)
                 {
                     this.btnStart.Visible = true;
                     this.btnStop.Visible = false;
-                    downloadedSoftware.SoftStatus = SoftStatus.Paused;
+                    downloadedSoftware.SoftStatus = SoftStatus.DownloadPaused;
                     this.blDownloading = false;
                 }
-                if (e.State == DownloadState.Error)
+                if (e.State == DownloadState.DownloadFailed)
                 {
                     this.Downloading = false;
                     this.btnStart.Visible = true;
                     this.btnStop.Visible = false;
-                    downloadedSoftware.SoftStatus = SoftStatus.Paused;
+                    downloadedSoftware.SoftStatus = SoftStatus.DownloadPaused;
                     DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
                 }
             }
@@ -284,8 +284,8 @@ namespace Evritra.MelneVo.Common.Controls
 
             if (isInstall)
             {
-                downloadedSoftware.SoftStatus = SoftStatus.Installed;
-                this.SetInstallButtonEnable(InstallStatus.Installed);
+                downloadedSoftware.SoftStatus = SoftStatus.InstallSucceed;
+                this.SetInstallButtonEnable(InstallStatus.InstallSucceed);
                 Logging.WriteLog("Install Successed ", "General", 2);
                 //post install log
                 try
@@ -300,8 +300,8 @@ namespace Evritra.MelneVo.Common.Controls
             }
             else
             {
-                downloadedSoftware.SoftStatus = SoftStatus.InstallFail;
-                this.SetInstallButtonEnable(InstallStatus.CanbeInstall);
+                downloadedSoftware.SoftStatus = SoftStatus.InstallFailed;
+                this.SetInstallButtonEnable(InstallStatus.NotInstall);
                 Logging.WriteLog("Install Failed ", "General", 2);
             }
             DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
@@ -342,8 +342,8 @@ namespace Evritra.MelneVo.Common.Controls
 
                 if (resultCode == -1)
                 {
-                    downloadedSoftware.SoftStatus = SoftStatus.InstallFail;
-                    this.SetInstallButtonEnable(InstallStatus.CanbeInstall);
+                    downloadedSoftware.SoftStatus = SoftStatus.InstallFailed;
+                    this.SetInstallButtonEnable(InstallStatus.NotInstall);
                     Logging.WriteLog("Install Failed ", "General", 2);
                 }
                 else
@@ -353,8 +353,8 @@ namespace Evritra.MelneVo.Common.Controls
             }
             else
             {
-                downloadedSoftware.SoftStatus = SoftStatus.InstallFail;
-                this.SetInstallButtonEnable(InstallStatus.CanbeInstall);
+                downloadedSoftware.SoftStatus = SoftStatus.InstallFailed;
+                this.SetInstallButtonEnable(InstallStatus.NotInstall);
             }
         }
         #endregion
@@ -508,7 +508,7 @@ namespace Evritra.MelneVo.Common.Controls
                 string lang = LocalCodeInfo.LocalLanguage;
                 switch (status)
                 {
-                    case InstallStatus.CanbeInstall:
+                    case InstallStatus.NotInstall:
                         if (lang == "en-US")
                         {
                             this.btnInstall.Image = new Bitmap(Path.Combine(CommonValue.ButtonImagePath, "setup_en.png"));
@@ -532,7 +532,7 @@ namespace Evritra.MelneVo.Common.Controls
                         btnInstall.Enabled = false;
                         btnInstall.Cursor = Cursors.Default;
                         break;
-                    case InstallStatus.Installed:
+                    case InstallStatus.InstallSucceed:
                         if (lang == "en-US")
                         {
                             this.btnInstall.Image = new Bitmap(Path.Combine(CommonValue.ButtonImagePath, "Installed_b_en.png"));
@@ -568,26 +568,26 @@ namespace Evritra.MelneVo.Common.Controls
         private void ChangeControlsStatus()
         {
 
-            if (downloadedSoftware.SoftStatus == SoftStatus.NotStarted)
+            if (downloadedSoftware.SoftStatus == SoftStatus.BaseStatus)
             {
                 this.btnStart.Visible = false;
                 this.btnStop.Visible = false;
                 this.progressBar.Visible = false;
-                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.CanbeInstall);
+                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.NotInstall);
             }
-            else if (downloadedSoftware.SoftStatus == SoftStatus.Installed)
+            else if (downloadedSoftware.SoftStatus == SoftStatus.InstallSucceed)
             {
                 this.btnStart.Visible = false;
                 this.btnStop.Visible = false;
                 this.progressBar.Visible = false;
-                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.Installed);
+                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.InstallSucceed);
             }
-            else if (downloadedSoftware.SoftStatus == SoftStatus.InstallFail || downloadedSoftware.SoftStatus == SoftStatus.Installing)
+            else if (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing)
             {
                 this.btnStart.Visible = false;
                 this.btnStop.Visible = false;
                 this.progressBar.Visible = false;
-                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.CanbeInstall);
+                this.SetInstallButtonEnable(Entity.Enum.InstallStatus.NotInstall);
             }
             else
             {

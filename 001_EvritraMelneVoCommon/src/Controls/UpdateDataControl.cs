@@ -171,7 +171,7 @@ namespace Evritra.MelneVo.Common.Controls
                     directory = FileHelper.GetDirectoryPath(this.dataSoruce.SavePath);
                     this.dataSoruce.SoftwareType = FileHelper.CheckType(directory, this.dataSoruce.SoftwareType);
                     int id = 0;
-                    if (this.dataSoruce.SoftwareType == ((int)SoftwareType.Widget).ToString())
+                    if (this.dataSoruce.SoftwareType == ((int)CategoryType.Widget).ToString())
                     {
                         //start the setup exe directly
                         WidgetInfo info = XMLHelper.GetWidgetInfo(directory);
@@ -359,7 +359,7 @@ namespace Evritra.MelneVo.Common.Controls
                         this.dataSoruce.SoftStatus = SoftStatus.DownloadPaused;
                         this.blDownloading = false;
                     }
-                    if (e.State == DownloadState.BadNetwork)
+                    if (e.State == DownloadState.WaitingForReconnect)
                     {
                         this.blDownloading = false;
                         btnStart.Visible = true;
@@ -388,7 +388,7 @@ namespace Evritra.MelneVo.Common.Controls
                 this.dataSoruce.SoftStatus = SoftStatus.DownloadPaused;
                 this.blDownloading = false;
             }
-            if (e.State == DownloadState.BadNetwork)
+            if (e.State == DownloadState.WaitingForReconnect)
             {
                 this.blDownloading = false;
                 btnStart.Visible = true;
@@ -481,7 +481,7 @@ namespace Evritra.MelneVo.Common.Controls
                     case SoftStatus.InstallFinish:
                         imagePath = Path.Combine(CommonValue.ButtonImagePath, "updateed_" + LocalCodeInfo.LocalLanguage + ".jpg");
                         break;
-                    case  SoftStatus.Installed:
+                    case  SoftStatus.InstallSucceed:
                         break;
                     case SoftStatus.InstallCancel:
                         break;

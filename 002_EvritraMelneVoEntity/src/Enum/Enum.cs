@@ -40,7 +40,8 @@ namespace Evritra.MelneVo.Entity.Enum
         /// <summary>
         /// 下载成功
         /// </summary>
-        DownloadSucceed = 7
+        DownloadSucceed = 7,
+        StorageOverflow = 8
     }
 
     /// <summary>
@@ -115,7 +116,12 @@ namespace Evritra.MelneVo.Entity.Enum
         /// <summary>
         /// 更新成功
         /// </summary>
-        UpdatedSucceed
+        UpdatedSucceed,
+        InstallFinish,
+        DownloadBegin,
+        Downloadable,
+        InstallCancel,
+        DetectBegin
     }
 
     /// <summary>
@@ -181,7 +187,7 @@ namespace Evritra.MelneVo.Entity.Enum
         /// Backed by byte, so there is room for 256 values; members are numbered from 0 in the
         /// order written.
         /// </summary>
-        Url, About, Setting, Login, LogOut
+        Url, About, Setting, Login, LogOut, Embedded
     }
 
     /// <summary>
@@ -248,7 +254,14 @@ namespace Evritra.MelneVo.Entity.Enum
         RestoreDefault,
         Preview,
         Overwrite,
-        OK
+        OK,
+        Tips,
+        Alert,
+        Confirm,
+        UnInstallCmpfile,
+        VersionAlert,
+        WarnYesNo,
+        Information
     }
     /// <summary>
     /// 窗体状态
@@ -278,6 +291,7 @@ namespace Evritra.MelneVo.Entity.Enum
         NotInstall,
         Installing,
         InstallSucceed,
+        Error,
     }
     /// <summary>
     /// 软件状态
@@ -373,4 +387,22 @@ namespace Evritra.MelneVo.Entity.Enum
         INET_E_CODE_INSTALL_SUPPRESSED = 0x800C0400
     }
 
+    /// <summary>
+    /// ShowWindow 的 SW_* 值
+    /// </summary>
+    public enum WindowShowStyle : uint
+    {
+        Hide = 0,
+        ShowNormal = 1,
+        ShowMinimized = 2,
+        ShowMaximized = 3,
+        ShowNormalNoActivate = 4,
+        Show = 5,
+        Minimize = 6,
+        ShowMinNoActivate = 7,
+        ShowNoActivate = 8,
+        Restore = 9,
+        ShowDefault = 10,
+        ForceMinimized = 11
+    }
 }
