@@ -1,4 +1,3 @@
-using System.Configuration;
 using System.Web.Services;
 using System.Web.Services.Protocols;
 
@@ -14,7 +13,7 @@ namespace Evritra.MelneVo.ServiceProxy
 
         public ServiceProxy()
         {
-            this.Url = ConfigurationManager.AppSettings["AppShopServiceURL"];
+            this.Url = Evritra.MelneVo.Common.ConfigAppSettingsHelper.GetValue("AppShopServiceURL");
         }
 
         /// <summary>
