@@ -97,7 +97,7 @@ namespace Evritra.MelneVo.Common
             {
                 // Same create-on-read rule as DownloadImagePath. PromptMessageWindow loads its
                 // button and close-box images from this folder.
-                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources\\Images");
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Images");
 
                 if (!Directory.Exists(path))
                 {

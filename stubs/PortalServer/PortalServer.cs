@@ -1,12 +1,13 @@
 // Stand-in for the servers the client talks to: the portal server's MachineAPI.asmx and
-// MessagePopAPI.asmx (SOAP), the NSP registration service and the HTTP hosts of ad files, SP
-// resource zips and Wanlika settings. It answers from the files of its data folder and keeps
+// MessagePopAPI.asmx and the app shop's AppShopService.asmx (SOAP), the NSP registration service
+// and the HTTP hosts of ad files, SP resource zips, Wanlika settings and app packages. It answers from the files of its data folder and keeps
 // what is uploaded in that folder's "uploads" subfolder.
 // Usage: PortalServer.exe <port> <data folder>
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -115,14 +116,17 @@ namespace Evritra.Stubs
                 case "NewKeyUpload": result = Keep("NewKeys", arg("newKey")); break;
                 case "SoftLogUpload": result = Keep("SoftLogs", arg("machineId") + " " + arg("logText")); break;
                 case "LogInfoUpload": result = Keep("UserActions", arg("machineId") + " " + arg("logText")); break;
+                case "GetUserDownloaded": result = SecurityElement.Escape(CatalogEntry(arg("softwareId"))); break;
+                case "SendInstallSoftInfo": Keep("InstallReports", arg("paramXml")); result = null; break;
+                case "UpdateDownloadID": Keep("DownloadIDs", arg("softwareId") + " " + arg("userId")); result = null; break;
                 default:
                     context.Response.StatusCode = 404;
                     return;
             }
             string envelope = string.Format(
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>" +
-                "<m:{0}Response xmlns:m=\"{1}\"><m:{0}Result>{2}</m:{0}Result></m:{0}Response></s:Body></s:Envelope>",
-                call.LocalName, call.NamespaceURI, result);
+                "<m:{0}Response xmlns:m=\"{1}\">{2}</m:{0}Response></s:Body></s:Envelope>",
+                call.LocalName, call.NamespaceURI, result == null ? string.Empty : string.Format("<m:{0}Result>{1}</m:{0}Result>", call.LocalName, result));
             Write(context, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(envelope));
         }
 
@@ -161,6 +165,20 @@ namespace Evritra.Stubs
                 return;
             }
             Write(context, "application/octet-stream", File.ReadAllBytes(file));
+        }
+
+        /// <summary>
+        /// The app shop's description of one software from appshop/Catalog.xml, or "" when the
+        /// catalog has none with that id.
+        /// </summary>
+        private string CatalogEntry(string softwareId)
+        {
+            XmlDocument catalog = new XmlDocument();
+            catalog.LoadXml(ReadData(Path.Combine("appshop", "Catalog.xml")));
+            XmlNode software = catalog.SelectNodes("//Software").Cast<XmlNode>()
+                .FirstOrDefault(n => n["SoftwareID"] != null && n["SoftwareID"].InnerText == softwareId);
+            return software == null ? string.Empty
+                : "<?xml version=\"1.0\" encoding=\"utf-8\"?><Softwares>" + software.OuterXml + "</Softwares>";
         }
 
         /// <summary>
