@@ -102,9 +102,6 @@ namespace Evritra.MelneVo.Common
                 }
             }
 
-            //为了调试代码，把地址换成111模拟登陆操作
-             _mac = "111";   
-            
             return _mac;
         }
 
