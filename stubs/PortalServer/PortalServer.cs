@@ -164,7 +164,22 @@ namespace Evritra.Stubs
                 context.Response.StatusCode = 404;
                 return;
             }
-            Write(context, "application/octet-stream", File.ReadAllBytes(file));
+            byte[] data = File.ReadAllBytes(file);
+            // A resumed download asks for "bytes=N-": the rest of the file from N.
+            string range = context.Request.Headers["Range"];
+            if (range != null && range.StartsWith("bytes=") && range.EndsWith("-"))
+            {
+                int from = int.Parse(range.Substring(6, range.Length - 7));
+                if (from >= data.Length)
+                {
+                    context.Response.StatusCode = 416;
+                    return;
+                }
+                context.Response.StatusCode = 206;
+                context.Response.AddHeader("Content-Range", string.Format("bytes {0}-{1}/{2}", from, data.Length - 1, data.Length));
+                data = data.Skip(from).ToArray();
+            }
+            Write(context, "application/octet-stream", data);
         }
 
         /// <summary>

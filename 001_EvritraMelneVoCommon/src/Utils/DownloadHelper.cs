@@ -97,6 +97,8 @@ namespace Evritra.MelneVo.Common.Utils
                         lastProgress = progress;
                         if (pauseRequested)
                         {
+                            // The rest of the answer is not read: the connection is dropped.
+                            request.Abort();
                             output.Flush();
                             RaiseState(DownloadState.DownloadPaused);
                             return;

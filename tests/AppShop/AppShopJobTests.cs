@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading;
+using System.Windows.Forms;
+using Evritra.MelneVo.Common;
+using Evritra.MelneVo.Common.CommonWindows;
+using Evritra.MelneVo.Common.Controls;
+using Evritra.MelneVo.Common.CustomEventArgs;
+using Evritra.MelneVo.Common.GlobleVariables;
+using Evritra.MelneVo.Common.Utils;
+using Evritra.MelneVo.Entity;
+using Evritra.MelneVo.Entity.Enum;
+using Evritra.MelneVo.ServiceProxy;
+using Xunit;
+
+namespace Evritra.Tests.AppShop
+{
+    /// <summary>
+    /// The app shop's controls and dialogs as a host program uses them, against the server
+    /// replacement (run under xvfb-run).
+    /// </summary>
+    public class AppShopJobTests
+    {
+        private readonly string _downloads = Path.Combine(PortalData.Scratch, "appshop");
+
+        public AppShopJobTests()
+        {
+            Assert.NotNull(AppShopData.Resources);
+            LanguageHelper.LoadLanguage();
+            File.Delete(AppShopData.DownloadedSoftwareXml);
+            if (Directory.Exists(_downloads)) Directory.Delete(_downloads, true);
+            SystemSettings.DownloadPath = _downloads;
+            UserHelper.SetUserLoginStatus("alice", "token");
+        }
+
+        private static DownloadedSoftware Describe(string softwareId)
+        {
+            DownloadedSoftware soft = DownloadedSoftXMLHelper.XMLToEntityDownloadedSoft(new ServiceProxy().GetUserDownloaded(softwareId));
+            soft.DownloadTime = "2026-12-01 10:00:00";
+            return soft;
+        }
+
+        private static bool Pump(Func<bool> condition, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void PromptDialogAnswersWithTheButtonPressed()
+        {
+            PromptMessageWindow confirm = new PromptMessageWindow("Delete?", PromptMessageMode.Confirm);
+            confirm.Show();
+            Click(Find<PictureBox>(confirm, "btnCancel"));
+            Assert.Equal(DialogResult.Cancel, confirm.DialogResult);
+            Assert.True(confirm.IsDisposed);
+
+            PromptMessageWindow tips = new PromptMessageWindow("Saved.", PromptMessageMode.Tips);
+            tips.Show();
+            Click(Find<PictureBox>(tips, "btnYes"));
+            Assert.Equal(DialogResult.Yes, tips.DialogResult);
+
+            PromptMessageWindow ok = new PromptMessageWindow("Done.", PromptMessageMode.OK);
+            ok.Show();
+            Assert.Equal("Done.", Find<TextBox>(ok, "lblMessage").Text);
+            Click(Find<PictureBox>(ok, "pictureBoxClose"));
+            Assert.True(ok.IsDisposed);
+            Assert.Equal(DialogResult.None, ok.DialogResult);
+        }
+
+        [Fact]
+        public void PopupMenuListsTheMenuFileAndRaisesTheClickedItemsUrl()
+        {
+            MenuPopupWindow menu = new MenuPopupWindow(XMLHelper.GetEntityListFromDoc());
+            List<string> clicked = new List<string>();
+            menu.OnClickEvent += (sender, e) => clicked.Add((string)((Control)sender).Tag);
+            menu.Show();
+            List<MenuItemContent> items = menu.Controls.Find("pnlContent", true).Single().Controls.OfType<MenuItemContent>().ToList();
+            Assert.Equal(new[] { "Home", "Settings", "About", "Log out" }, items.Select(i => i.Text));
+            Click(items[0]);
+            Assert.Equal(new[] { "http://127.0.0.1:8765/appshop/home.html" }, clicked);
+            menu.Close();
+        }
+
+        [Fact]
+        public void MyAppsShowsARowPerSoftwareOrTheEmptyNotice()
+        {
+            MyAppsUserDataControl myApps = new MyAppsUserDataControl();
+            myApps.DataSource = new List<DownloadedSoftware>();
+            Assert.Equal("You have no downloaded applications.", myApps.Controls.Find("pnlContainer", true).Single().Controls.OfType<MessageControl>().Single().Text);
+
+            myApps.DataSource = new List<DownloadedSoftware> { Describe("101"), Describe("102") };
+            Assert.Equal(new[] { "Notes", "Clock" }, myApps.DownLoadedDataControls.Select(row => row.DownloadedSoftware.SoftwareName));
+            // The rows fetch their icons; the downloads end on the UI thread.
+            Pump(() => false, 2);
+        }
+
+        [Fact]
+        public void ARowDownloadsUnzipsAndEndsInstallFailedWhereNoSetupCanRun()
+        {
+            DownloadedSoftware notes = Describe("101");
+            DownLoadedDataControl row = new DownLoadedDataControl(notes, 0);
+            row.DownLoad(true);
+            Assert.True(Pump(() => notes.SoftStatus == SoftStatus.InstallFailed, 20));
+
+            string package = Path.Combine(_downloads, "alice", "notes.zip.temp");
+            Assert.Equal(new FileInfo(Path.Combine(PortalData.ServerFolder, "www", "appshop", "notes.zip")).Length, new FileInfo(package).Length);
+            Assert.True(File.Exists(Path.Combine(_downloads, "alice", "notes.zip", "setupq.bat")));
+            DownloadedSoftware saved = DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", HardwareHelper.GetLocalMac()).Single();
+            Assert.Equal(package, saved.SavePath);
+            Assert.Contains(HardwareHelper.GetLocalMac(), NetworkInterface.GetAllNetworkInterfaces()
+                .Select(n => string.Join(":", n.GetPhysicalAddress().GetAddressBytes().Select(b => b.ToString("X2")))));
+        }
+
+        [Fact]
+        public void DownloadPausesAndResumesFromThePartialFile()
+        {
+            DownloadedSoftware clock = Describe("102");
+            clock.SavePath = Path.Combine(_downloads, "clock.zip.temp");
+            DownloadHelper helper = new DownloadHelper(clock);
+            List<double> progress = new List<double>();
+            List<DownloadState> states = new List<DownloadState>();
+            bool completed = false;
+            helper.OnProgressChangedEvent += (s, e) =>
+            {
+                lock (progress) progress.Add(e.Progress);
+                if (e.Progress >= 2 && !states.Contains(DownloadState.DownloadPaused)) helper.Pause();
+            };
+            helper.OnDownloadStateChangedEvent += (s, e) => { lock (states) states.Add(e.State); };
+            helper.OnDownloadCompletedEvent += () => completed = true;
+
+            helper.Start();
+            Assert.True(PortalData.WaitFor(() => { lock (states) return states.Contains(DownloadState.DownloadPaused); }, 10));
+            long partial = new FileInfo(clock.SavePath).Length;
+            Assert.InRange(partial, 1, long.Parse(clock.SoftwareSize) - 1);
+
+            lock (progress) progress.Clear();
+            helper.Start();
+            Assert.True(PortalData.WaitFor(() => completed, 10));
+            Assert.Equal(new[] { DownloadState.DownloadPaused, DownloadState.DownloadSucceed }, states.ToArray());
+            Assert.True(progress.First() >= 2);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(PortalData.ServerFolder, "www", "appshop", "clock.zip")), File.ReadAllBytes(clock.SavePath));
+
+            DownloadHelper missing = new DownloadHelper(new DownloadedSoftware { SoftwareURL = "http://127.0.0.1:8765/appshop/none.zip", SavePath = Path.Combine(_downloads, "none.temp") });
+            string message = null;
+            DownloadState failed = DownloadState.NeedToPrepare;
+            missing.OnExceptionOccuredEvent += (s, e) => message = e.Message;
+            missing.OnDownloadStateChangedEvent += (s, e) => failed = e.State;
+            missing.Start();
+            Assert.True(PortalData.WaitFor(() => failed == DownloadState.WaitingForReconnect, 10));
+            Assert.Contains("404", message);
+        }
+
+        [Fact]
+        public void AnUpdateDownloadsBesideTheOldPackage()
+        {
+            DownloadedSoftware notes = Describe("101");
+            notes.Version = "0.9";
+            notes.LatestVersion = "1.0";
+            MyUpdateUserDataControl updates = new MyUpdateUserDataControl();
+            updates.DataSource = new List<DownloadedSoftware> { notes };
+            UpdateDataControl row = updates.UpdateDataControls.Single();
+            Form host = new Form();
+            host.Controls.Add(updates);
+            host.Show();
+            Click(Find<PictureBox>(row, "btnUpdate"));
+
+            Assert.True(Pump(() => notes.UpdateSoftStatues == SoftStatus.InstallFailed, 20), notes.UpdateSoftStatues + " " + notes.SavePath + " " + File.Exists(notes.SavePath ?? ""));
+            Assert.Equal(Path.Combine(_downloads, "alice", "notes.zip.upgrade"), notes.SavePath);
+            Assert.Equal(long.Parse(notes.SoftwareSize), new FileInfo(notes.SavePath).Length);
+            host.Close();
+        }
+
+        [Fact]
+        public void LoginStateDecidesWhetherActionsPromptFirst()
+        {
+            Assert.True(UserHelper.CheckUserLogin());
+            UserHelper.SaveLastUserId();
+            Assert.Equal("alice", ConfigAppSettingsHelper.GetValue("lastLoginUserId"));
+            Assert.Equal("1", ConfigAppSettingsHelper.GetValue("LoginMode"));
+
+            UserHelper.ShutDownUser();
+            Assert.Equal(LoginMode.ShutDown, User.LoginMode);
+            string prompt = null;
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                PromptMessageWindow window = Application.OpenForms.OfType<PromptMessageWindow>().FirstOrDefault();
+                if (window == null) return;
+                prompt = Find<TextBox>(window, "lblMessage").Text;
+                window.Close();
+            };
+            closer.Start();
+            Assert.False(UserHelper.CheckUserLogin());
+            closer.Stop();
+            Assert.Equal("Please log in first.", prompt);
+
+            UserHelper.SetUserLoginStatus("alice", "token");
+            UserHelper.LogOutUser();
+            Assert.Equal(LoginMode.Logout, User.LoginMode);
+            Assert.Equal(string.Empty, User.CurrentUser.ID);
+            UserHelper.ShutDownUser();
+            Assert.Equal(LoginMode.Logout, User.LoginMode);
+        }
+    }
+}
