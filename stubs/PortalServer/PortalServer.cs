@@ -2,7 +2,7 @@
 // MessagePopAPI.asmx and the app shop's AppShopService.asmx (SOAP), the NSP registration service
 // and the HTTP hosts of ad files, SP resource zips, Wanlika settings and app packages. It answers from the files of its data folder and keeps
 // what is uploaded in that folder's "uploads" subfolder.
-// Usage: PortalServer.exe <port> <data folder>
+// Usage: PortalServer.exe <port> <data folder> [KB per second at which files are served]
 using System;
 using System.IO;
 using System.Linq;
@@ -22,9 +22,11 @@ namespace Evritra.Stubs
         private readonly HttpListener _listener = new HttpListener();
         private readonly string _dataFolder;
         private readonly string _root;
+        private readonly int _kilobytesPerSecond;
 
-        public PortalServer(int port, string dataFolder)
+        public PortalServer(int port, string dataFolder, int kilobytesPerSecond = 0)
         {
+            _kilobytesPerSecond = kilobytesPerSecond;
             _dataFolder = Path.GetFullPath(dataFolder);
             _root = string.Format("http://127.0.0.1:{0}/", port);
             _listener.Prefixes.Add(_root);
@@ -32,7 +34,7 @@ namespace Evritra.Stubs
 
         public static void Main(string[] args)
         {
-            PortalServer server = new PortalServer(int.Parse(args[0]), args[1]);
+            PortalServer server = new PortalServer(int.Parse(args[0]), args[1], args.Length > 2 ? int.Parse(args[2]) : 0);
             server.Start();
             Console.WriteLine("Serving {0} from {1}", server._root, server._dataFolder);
             Thread.Sleep(Timeout.Infinite);
@@ -84,15 +86,13 @@ namespace Evritra.Stubs
                 {
                     ServeFile(context, path);
                 }
+                context.Response.Close();
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine(ex);
-                context.Response.StatusCode = 500;
-            }
-            finally
-            {
-                context.Response.Close();
+                // Also a client that went away in mid-answer, e.g. a paused download.
+                Console.Error.WriteLine(ex.Message);
+                context.Response.Abort();
             }
         }
 
@@ -179,7 +179,19 @@ namespace Evritra.Stubs
                 context.Response.AddHeader("Content-Range", string.Format("bytes {0}-{1}/{2}", from, data.Length - 1, data.Length));
                 data = data.Skip(from).ToArray();
             }
-            Write(context, "application/octet-stream", data);
+            if (_kilobytesPerSecond <= 0)
+            {
+                Write(context, "application/octet-stream", data);
+                return;
+            }
+            // Served at the given rate, like a distant host, in blocks of a tenth of a second.
+            context.Response.ContentLength64 = data.Length;
+            int block = Math.Max(1, _kilobytesPerSecond * 1024 / 10);
+            for (int offset = 0; offset < data.Length; offset += block)
+            {
+                context.Response.OutputStream.Write(data, offset, Math.Min(block, data.Length - offset));
+                Thread.Sleep(100);
+            }
         }
 
         /// <summary>
