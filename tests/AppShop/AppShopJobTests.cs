@@ -221,5 +221,40 @@ namespace Evritra.Tests.AppShop
             UserHelper.ShutDownUser();
             Assert.Equal(LoginMode.Logout, User.LoginMode);
         }
+
+        [Fact]
+        public void MenuButtonTellsAClickOnItsArrowFromAClickElsewhere()
+        {
+            MenuButton button = new MenuButton { PalArrowVisible = true };
+            List<string> raised = new List<string>();
+            button.Click += (s, e) => raised.Add("click");
+            button.ArrowClickEvent += (s, e) => raised.Add("arrow");
+            PictureBox picture = Find<PictureBox>(button, "picBoxContainer");
+            foreach (var point in new[] { new { X = 107, Y = 56 }, new { X = 30, Y = 20 }, new { X = 114, Y = 56 } })
+            {
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(picture, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+            }
+            Assert.Equal(new[] { "arrow", "click", "click" }, raised);
+        }
+
+        [Fact]
+        public void InstalledSoftwareIsFoundInTheRegistryByGuidOrName()
+        {
+            Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\INPSDK\{n-1}").SetValue("DisplayName", "Notes");
+            DownloadedSoftware notes = Describe("101");
+            Assert.True(InstalledHelper.IntallOrNot(notes));
+            notes.SoftwareGuid = "{n-2}";
+            Assert.False(InstalledHelper.IntallOrNot(notes));
+            notes.SoftwareGuid = "{n-1}";
+            notes.SoftwareName = "Other";
+            Assert.True(InstalledHelper.IntallOrNot(notes));
+
+            Assert.True(RegistryHelper.SetAutoStart(true, "AppShop", "/opt/appshop/AppShop.exe"));
+            Assert.True(RegistryHelper.GetAutoStart("AppShop"));
+            Assert.True(RegistryHelper.SetAutoStart(false, "AppShop", null));
+            Assert.False(RegistryHelper.GetAutoStart("AppShop"));
+            Assert.False(RegistryHelper.SetAutoStart(false, "AppShop", null));
+        }
     }
 }
