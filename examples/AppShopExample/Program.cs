@@ -37,8 +37,11 @@ namespace AppShopExample
             Size = new Size(1300, 720);
             MainWindowControl frame = new MainWindowControl { Dock = DockStyle.Fill };
             Controls.Add(frame);
-            FlowLayoutPanel content = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, AutoScroll = true, BackColor = Color.White };
-            frame.Controls.Add(content);
+            // The content leaves the frame's 10-pixel edges free, so that they can resize the window.
+            FlowLayoutPanel content = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoScroll = true, BackColor = Color.White };
+            content.Bounds = new Rectangle(10, 10, ClientSize.Width - 20, ClientSize.Height - 20);
+            content.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            Controls.Add(content);
             content.BringToFront();
 
             MenuButton menuButton = new MenuButton { PalArrowVisible = true };
