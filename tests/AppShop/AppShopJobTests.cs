@@ -59,10 +59,10 @@ namespace Evritra.Tests.AppShop
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        private static void Click(Control control)
+        private static void Click(Control control, EventArgs args = null)
         {
             typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(control, new object[] { EventArgs.Empty });
+                .Invoke(control, new object[] { args ?? EventArgs.Empty });
         }
 
         [Fact]
@@ -232,8 +232,7 @@ namespace Evritra.Tests.AppShop
             PictureBox picture = Find<PictureBox>(button, "picBoxContainer");
             foreach (var point in new[] { new { X = 107, Y = 56 }, new { X = 30, Y = 20 }, new { X = 114, Y = 56 } })
             {
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(picture, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+                Click(picture, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
             }
             Assert.Equal(new[] { "arrow", "click", "click" }, raised);
         }
