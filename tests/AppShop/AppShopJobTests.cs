@@ -159,15 +159,25 @@ namespace Evritra.Tests.AppShop
             Assert.Equal(new[] { DownloadState.DownloadPaused, DownloadState.DownloadSucceed }, states.ToArray());
             Assert.True(progress.First() >= 2);
             Assert.Equal(File.ReadAllBytes(Path.Combine(PortalData.ServerFolder, "www", "appshop", "clock.zip")), File.ReadAllBytes(clock.SavePath));
+        }
 
-            DownloadHelper missing = new DownloadHelper(new DownloadedSoftware { SoftwareURL = "http://127.0.0.1:8765/appshop/none.zip", SavePath = Path.Combine(_downloads, "none.temp") });
-            string message = null;
-            DownloadState failed = DownloadState.NeedToPrepare;
-            missing.OnExceptionOccuredEvent += (s, e) => message = e.Message;
-            missing.OnDownloadStateChangedEvent += (s, e) => failed = e.State;
-            missing.Start();
-            Assert.True(PortalData.WaitFor(() => failed == DownloadState.WaitingForReconnect, 10));
-            Assert.Contains("404", message);
+        [Fact]
+        public void AMissingPackageLeavesItsRowPausedToTryAgain()
+        {
+            DownloadedSoftware missing = Describe("101");
+            missing.SoftwareURL = "http://127.0.0.1:8765/appshop/none.zip";
+            MyAppsUserDataControl myApps = new MyAppsUserDataControl();
+            myApps.DataSource = new List<DownloadedSoftware> { missing };
+            DownLoadedDataControl row = myApps.DownLoadedDataControls.Single();
+            Form host = new Form();
+            host.Controls.Add(myApps);
+            host.Show();
+            Click(Find<PictureBox>(row, "btnInstall"));
+
+            Assert.True(Pump(() => Find<Label>(row, "btnStart").Visible, 10));
+            Assert.False(Find<Label>(row, "btnStop").Visible);
+            Assert.Equal(SoftStatus.DownloadPaused, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", HardwareHelper.GetLocalMac()).Single().SoftStatus);
+            host.Close();
         }
 
         [Fact]

@@ -109,7 +109,8 @@ namespace Evritra.MelneVo.Common.Utils
             }
             catch (WebException ex)
             {
-                Fail(ex, DownloadState.WaitingForReconnect);
+                // A server that answered (e.g. 404) will not give the file later; one not reached may.
+                Fail(ex, ex.Response != null ? DownloadState.DownloadFailed : DownloadState.WaitingForReconnect);
             }
             catch (IOException ex) when ((ex.HResult & 0xFFFF) == DiskFull || (ex.HResult & 0xFFFF) == HandleDiskFull)
             {
@@ -137,6 +138,11 @@ namespace Evritra.MelneVo.Common.Utils
                 OnExceptionOccuredEvent(this, new DownloadEventArgs(ex.Message));
             }
             RaiseState(state);
+            if (pauseRequested)
+            {
+                // The row stops itself when told of the failure: it ends paused, and Start tries again.
+                RaiseState(DownloadState.DownloadPaused);
+            }
         }
 
         private void RaiseState(DownloadState state)
