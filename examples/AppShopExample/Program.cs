@@ -7,6 +7,7 @@ using Evritra.MelneVo.Common;
 using Evritra.MelneVo.Common.CommonWindows;
 using Evritra.MelneVo.Common.Controls;
 using Evritra.MelneVo.Entity;
+using Evritra.MelneVo.Entity.Enum;
 using Evritra.MelneVo.ServiceProxy;
 
 namespace AppShopExample
@@ -49,7 +50,15 @@ namespace AppShopExample
             menuButton.Click += (s, e) =>
             {
                 MenuPopupWindow menu = new MenuPopupWindow(XMLHelper.GetEntityListFromDoc());
-                menu.OnClickEvent += (item, ev) => clicked.Text = Convert.ToString(((Control)item).Tag);
+                menu.OnClickEvent += (item, ev) =>
+                {
+                    MenuItemContent entry = (MenuItemContent)item;
+                    clicked.Text = Convert.ToString(entry.Tag);
+                    if (entry.OpenType == MenuItemType.Embedded)
+                    {
+                        content.Controls.Add(new WebBrowserControl(clicked.Text) { Size = new Size(1200, 300) });
+                    }
+                };
                 menu.Show(this);
             };
             content.Controls.Add(menuButton);
@@ -57,12 +66,34 @@ namespace AppShopExample
 
             // The server is asked before any row exists: the rows fetch their icons on the UI thread.
             List<DownloadedSoftware> mine = DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal(User.CurrentUser.ID, HardwareHelper.GetLocalMac());
-            foreach (DownloadedSoftware soft in mine)
+            List<DownloadedSoftware> added, outdated = new List<DownloadedSoftware>();
+            try
             {
-                soft.LatestVersion = Describe(soft.SoftwareID).Version;
+                foreach (DownloadedSoftware soft in mine)
+                {
+                    DownloadedSoftware latest = Describe(soft.SoftwareID);
+                    soft.LatestVersion = latest.Version;
+                    soft.IconPath = latest.IconPath;
+                    if (soft.IsNeedUpdate)
+                    {
+                        // The updates list offers the latest package, in the state that the user's row keeps.
+                        latest.Version = soft.Version;
+                        latest.DownloadTime = soft.DownloadTime;
+                        latest.SoftStatus = soft.SoftStatus;
+                        latest.SavePath = soft.SavePath;
+                        latest.UpdateSoftStatues = soft.UpdateSoftStatues == SoftStatus.BaseStatus ? SoftStatus.Downloadable : soft.UpdateSoftStatues;
+                        outdated.Add(latest);
+                    }
+                }
+                added = softwareIds.Where(id => mine.All(s => s.SoftwareID != id)).Select(Describe).ToList();
             }
-            List<DownloadedSoftware> added = softwareIds.Where(id => mine.All(s => s.SoftwareID != id)).Select(Describe).ToList();
-            List<DownloadedSoftware> outdated = mine.Where(soft => soft.IsNeedUpdate).ToList();
+            catch (Exception ex)
+            {
+                ErrorControl error = new ErrorControl { Size = new Size(1200, 400), LbMessage1 = "The app shop server cannot be reached.", LbMessage2 = ex.Message };
+                error.RefreshData();
+                content.Controls.Add(error);
+                return;
+            }
 
             MyAppsUserDataControl myApps = new MyAppsUserDataControl();
             myApps.DataSource = mine;
