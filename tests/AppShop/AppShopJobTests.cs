@@ -95,8 +95,9 @@ namespace Evritra.Tests.AppShop
             menu.OnClickEvent += (sender, e) => clicked.Add((string)((Control)sender).Tag);
             menu.Show();
             List<MenuItemContent> items = menu.Controls.Find("pnlContent", true).Single().Controls.OfType<MenuItemContent>().ToList();
-            Assert.Equal(new[] { "Home", "Settings", "About", "Log out" }, items.Select(i => i.Text));
+            Assert.Equal(new[] { "App Shop", "Home", "Settings", "About", "Log out" }, items.Select(i => i.Text));
             Click(items[0]);
+            Click(items[1]);
             Assert.Equal(new[] { "http://127.0.0.1:8765/appshop/home.html" }, clicked);
             menu.Close();
         }

@@ -130,10 +130,12 @@ namespace Evritra.Tests.AppShop
         public void MenuFileIsReadIntoItemsWithTheirOpenType()
         {
             LanguageHelper.LoadLanguage();
-            List<MenuItemEntity> menu = XMLHelper.GetEntityListFromDoc();
-            Assert.Equal(new[] { "Home", "Settings", "About", "Log out" }, menu.Select(m => m.Title));
-            Assert.Equal(MenuItemType.Embedded, menu[0].OpenType);
-            Assert.Equal(MenuItemType.LogOut, menu[3].OpenType);
+            MenuItemEntity heading = XMLHelper.GetEntityListFromDoc().Single();
+            Assert.Equal("App Shop", heading.Title);
+            Assert.Equal(new[] { "Home", "Settings", "About", "Log out" }, heading.SubItem.Select(m => m.Title));
+            Assert.Equal(MenuItemType.Embedded, heading.SubItem[0].OpenType);
+            Assert.Equal(MenuItemType.LogOut, heading.SubItem[3].OpenType);
+            Assert.Null(heading.SubItem[0].SubItem);
 
             List<MenuItemEntity> nested = XMLHelper.XMLToEntityList("<Root><Items><Item name=\"a\" url=\"u\"><Item name=\"b\" opentype=\"about\" /></Item></Items></Root>", "Root/Items/Item");
             Assert.Equal(MenuItemType.Embedded, nested[0].OpenType);

@@ -61,8 +61,8 @@ namespace Evritra.MelneVo.Common.CommonWindows
                 objContent.Tag = item.Url;
                 objContent.OpenType = item.OpenType;
 
-                // An item with sub-items acts as a heading: gold text and no click handler.
-                if (item.SubItem != null && item.SubItem.Count > 0)
+                // An item with SubItem set acts as a heading: gold text and no click handler.
+                if (item.SubItem != null)
                 {
                     objContent.blSubMenu = false;
                     objContent.ForeColor = Color.Goldenrod;
