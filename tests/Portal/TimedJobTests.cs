@@ -81,7 +81,13 @@ namespace Evritra.Tests.Portal
             {
                 Assert.Equal(new[] { "Welcome to the portal." }, raised);
             }
-            List<PopupMessage> left = XmlObjectSerializer.Load<List<PopupMessage>>(cache);
+            // The controller's poll may be rewriting the file (under its own lock) as it is read.
+            List<PopupMessage> left = null;
+            Assert.True(PortalData.WaitFor(() =>
+            {
+                try { left = XmlObjectSerializer.Load<List<PopupMessage>>(cache); return true; }
+                catch (InvalidOperationException) { return false; }
+            }, 10));
             Assert.Equal(new[] { "2" }, left.Select(m => m.MessageId).Distinct());
             Assert.Equal(0, left[0].CloseType);
         }
