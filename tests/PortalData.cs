@@ -63,13 +63,24 @@ namespace Evritra.Tests
         }
 
         /// <summary>
+        /// The portal's settings, which hold its service addresses.
+        /// </summary>
+        public static System.Configuration.ApplicationSettingsBase Settings
+        {
+            get
+            {
+                return (System.Configuration.ApplicationSettingsBase)typeof(AppHelper).Assembly
+                    .GetType("Evritra.Portal.Properties.Settings").GetProperty("Default").GetValue(null);
+            }
+        }
+
+        /// <summary>
         /// Mono's settings provider finds no entry assembly in the test runner's domain, so the
         /// service addresses of the portal's App.config (this test assembly's config) are set here.
         /// </summary>
         private static void PointServicesAtTheConfiguredAddresses()
         {
-            var settings = (System.Configuration.ApplicationSettingsBase)typeof(AppHelper).Assembly
-                .GetType("Evritra.Portal.Properties.Settings").GetProperty("Default").GetValue(null);
+            var settings = Settings;
             var section = (System.Configuration.ClientSettingsSection)System.Configuration.ConfigurationManager
                 .GetSection("applicationSettings/Evritra.Portal.Properties.Settings");
             foreach (System.Configuration.SettingElement setting in section.Settings)

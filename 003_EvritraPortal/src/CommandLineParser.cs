@@ -7,18 +7,28 @@ namespace Evritra.Portal {
             filename = commandline;
             args = null;
             try {
-                // Quotes are stripped first, so a quoted path containing spaces still splits after
-                // the extension.
-                string s = commandline.Replace("\"", "").Trim();
-                int pos = s.LastIndexOfAny(new char[] { '\\' });
+                // A quoted file name ends at its closing quote, and the arguments keep their own
+                // quotes.
+                string s = commandline.Trim();
+                if (s.StartsWith("\"")) {
+                    int posQuote = s.IndexOf('"', 1);
+                    if (posQuote == -1) {
+                        return;
+                    }
+                    filename = s.Substring(1, posQuote - 1);
+                    args = s.Substring(posQuote + 1).Trim();
+                    return;
+                }
+                int pos = s.IndexOf('\\');
                 if (pos == -1) {
                     return;
                 }
-                int posDot = s.IndexOf('.', pos);
-                if (posDot == -1) {
-                    return;
+                // Otherwise the file name ends at the first space after a backslash part with an
+                // extension, so a backslash path among the arguments is not part of it.
+                int posSplit = s.IndexOf(' ', pos);
+                while (posSplit != -1 && s.LastIndexOf('.', posSplit) < s.LastIndexOf('\\', posSplit)) {
+                    posSplit = s.IndexOf(' ', posSplit + 1);
                 }
-                int posSplit = s.IndexOf(' ', posDot);
                 if (posSplit == -1) {
                     return;
                 }

@@ -82,6 +82,7 @@ namespace Evritra.Portal
                     // The value is cast to string, so a value of another registry type throws and
                     // leads to null.
                     fileName = (string)subKey.GetValue(registryName);
+                    subKey.Close();
                 }
 
                 // Some entries hold a folder or an agent path, which is rewritten here into the

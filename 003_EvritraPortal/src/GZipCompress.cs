@@ -40,8 +40,10 @@ namespace Evritra.Portal
             GZipStream zipStream = new GZipStream(ms, CompressionMode.Decompress, false);
 
             UnicodeEncoding encoding = new UnicodeEncoding();
-            StreamReader sr = new StreamReader(zipStream, encoding);
-            return sr.ReadToEnd();
+            using (StreamReader sr = new StreamReader(zipStream, encoding))
+            {
+                return sr.ReadToEnd();
+            }
         }
     }
 }

@@ -12,6 +12,9 @@ namespace Evritra.Portal
         [DllImport("shell32.dll")]
         private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         const uint SHGFI_ICON = 0x000000100;     // get icon
         const uint SHGFI_LARGEICON = 0x000000000;   // get large icon
         const uint SHGFI_SMALLICON = 0x000000001;   // get small icon
@@ -64,7 +67,10 @@ namespace Evritra.Portal
                 SHGetFileInfo(File, 0, ref shInfo, (uint)Marshal.SizeOf(shInfo),
                            SHGFI_ICON | SHGFI_SMALLICON);
             }
-            return Icon.FromHandle(shInfo.hIcon);
+            // The icon is copied so that the shell's handle can be destroyed here.
+            Icon icon = (Icon)Icon.FromHandle(shInfo.hIcon).Clone();
+            DestroyIcon(shInfo.hIcon);
+            return icon;
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace Evritra.Portal
 
             string resString= GetResourceString(resFile, resId);
 
-            return resString;
+            return string.IsNullOrEmpty(resString) ? Path.GetFileNameWithoutExtension(shortCutFile) : resString;
 
 
         }

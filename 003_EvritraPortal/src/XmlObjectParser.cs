@@ -98,10 +98,9 @@ namespace Evritra.Portal
                 attributes = property.GetCustomAttributes(false);
                 if (attributes != null && attributes.Length > 0)
                 {
-                    // A hard cast of the first attribute: any other attribute placed first on a
-                    // public property throws InvalidCastException.
-                    setting = (XmlParseMappingSetting)attributes[0];
-                    if (string.Compare(setting.MappingName, mappingName, true) == 0)
+                    // Only a first attribute of type XmlParseMappingSetting names a mapping.
+                    setting = attributes[0] as XmlParseMappingSetting;
+                    if (setting != null && string.Compare(setting.MappingName, mappingName, true) == 0)
                     {
                         return property;
                     }

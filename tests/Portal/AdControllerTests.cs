@@ -50,6 +50,21 @@ namespace Evritra.Tests.Portal
                 Assert.Contains("defaultad.html", shown);
                 Assert.DoesNotContain("old.html", shown);
             }
+
+            // The next scheduled update drops the pair the server no longer lists.
+            string userInfo = Path.Combine(PortalData.ServerFolder, "UserInfo.xml");
+            string served = File.ReadAllText(userInfo);
+            File.WriteAllText(userInfo, served.Replace("<AD Address=\"{root}ads/summer.html\" Flash=\"{root}ads/summer.swf\" />", ""));
+            try
+            {
+                Assert.True(PortalData.WaitFor(() => !File.Exists(Path.Combine(_adDir, "summer.swf")), 10));
+            }
+            finally
+            {
+                // An empty ad list leaves the files alone, so this controller's later updates do
+                // not touch the other tests' ads.
+                File.WriteAllText(userInfo, System.Text.RegularExpressions.Regex.Replace(served, "<AD [^>]*/>", ""));
+            }
         }
 
         [Fact]

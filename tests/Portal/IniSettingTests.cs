@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Evritra.Portal.Settings;
 using Xunit;
 
@@ -44,10 +45,11 @@ namespace Evritra.Tests.Portal
         }
 
         [Fact]
-        public void WritesGoOnlyIntoExistingSectionsAndBooleansAreStrict()
+        public void WritesAddMissingSectionsAndBooleansAreStrict()
         {
-            IniSetting.WriteSetting("nosuchsection", "Key", "value");
-            Assert.Null(IniSetting.ReadSettingString("nosuchsection", "Key"));
+            IniSetting.WriteSetting("newsection", "Key", "value");
+            Assert.Equal("value", IniSetting.ReadSettingString("newsection", "Key"));
+            Assert.Contains("[newsection]" + Environment.NewLine + "Key=value", File.ReadAllText(Path.Combine(PortalData.Folder, "app.ini")));
 
             IniSetting.WriteSetting("SYSTEM", "ExitPrompt", "yes");
             Assert.Throws<FormatException>(() => AppSetting.ExitPrompt);

@@ -1,10 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
 using Evritra.Portal;
 using Evritra.Portal.Controlers;
 using Evritra.Portal.Cryptography;
 using Evritra.Portal.Log;
+using Evritra.Portal.PortalServerServices;
 using Evritra.Portal.Security;
 using Evritra.Portal.Settings;
 using Microsoft.Win32;
@@ -38,6 +42,13 @@ namespace Evritra.Tests.Portal
             IniSetting.WriteSetting("system", "LogLimitSize", "1mb");
             Assert.True(File.Exists(Path.Combine(dir, "app(2).log")));
             Assert.Contains("line 39 of the rollover test", File.ReadAllText(Path.Combine(dir, "app.log")));
+
+            IniSetting.WriteSetting("system", "LogLevel", "Error");
+            Logger.GetInstance().WriteLog(LogType.Error, "an error at the level");
+            Logger.GetInstance().WriteLog(LogType.Warn, "a warning below it");
+            IniSetting.WriteSetting("system", "LogLevel", "All");
+            Assert.Contains("an error at the level", File.ReadAllText(Path.Combine(dir, "app.log")));
+            Assert.DoesNotContain("a warning below it", File.ReadAllText(Path.Combine(dir, "app.log")));
         }
 
         [Fact]
@@ -60,6 +71,55 @@ namespace Evritra.Tests.Portal
             finally
             {
                 IniSetting.WriteSetting("system", "EnableCompressEncrypt", "false");
+            }
+
+            CryptoMD5 md5 = new CryptoMD5();
+            md5.EncodeString(string.Empty);
+            Assert.Equal("D41D8CD98F00B204E9800998ECF8427E", md5.EncryptedData);
+        }
+
+        [Fact]
+        public void AKeyTheServerRefusesIsNeitherKeptNorUsed()
+        {
+            string key = AppSetting.AesKey;
+            IniSetting.WriteSetting("system", "AesKeyCreateDate", "2020-01-01 00:00:00");
+            HttpListener refusing = new HttpListener();
+            refusing.Prefixes.Add("http://127.0.0.1:8766/");
+            refusing.Start();
+            new System.Threading.Thread(() =>
+            {
+                byte[] answer = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><m:NewKeyUploadResponse xmlns:m=\""
+                    + MachineAPI.ServiceNamespace + "\"><m:NewKeyUploadResult><Result><Error>1</Error></Result></m:NewKeyUploadResult></m:NewKeyUploadResponse></s:Body></s:Envelope>");
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = refusing.GetContext();
+                        context.Response.ContentType = "text/xml; charset=utf-8";
+                        context.Response.OutputStream.Write(answer, 0, answer.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // The listener was closed.
+                }
+            }) { IsBackground = true }.Start();
+            const string service = "Evritra_Portal_Logical_PortalServerServices_MachineAPI";
+            object address = PortalData.Settings[service];
+            PortalData.Settings[service] = "http://127.0.0.1:8766/MachineAPI.asmx";
+            try
+            {
+                CryptoController controller = (CryptoController)Activator.CreateInstance(typeof(CryptoController), true);
+                Assert.False(controller.CanUseEncrypt);
+                Assert.Equal(key, AppSetting.AesKey);
+                Assert.Equal(new DateTime(2020, 1, 1), AppSetting.AesKeyCreateDate);
+            }
+            finally
+            {
+                PortalData.Settings[service] = address;
+                refusing.Close();
+                IniSetting.WriteSetting("system", "AesKeyCreateDate", DateTime.Now);
             }
         }
 
@@ -100,6 +160,25 @@ namespace Evritra.Tests.Portal
             UserActionLogger.GetInstance().Dispose();
             Assert.EndsWith(",Portal,Ad,Click,item 39", File.ReadAllLines(file).Last());
             Assert.True(File.Exists(file.Replace(".db", "(2).db")));
+
+            // The day changes while the file of the day before is gone.
+            typeof(UserActionLogger).GetField("_dayCurrent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(UserActionLogger.GetInstance(), DateTime.Today.AddDays(-1));
+            File.Delete(file);
+            UserActionLogger.GetInstance().WriteLog("Portal", "Ad", "Click", "next day");
+            UserActionLogger.GetInstance().Dispose();
+            Assert.EndsWith(",Portal,Ad,Click,next day", File.ReadAllLines(file).Single());
+        }
+
+        [Fact]
+        public void CommandLinesSplitIntoTheFileAndItsArguments()
+        {
+            string filename, args;
+            CommandLineParser.ParseFileNameArgs(@"""C:\Program Files\Tool\tool.exe"" /out C:\temp\out ""a b""", out filename, out args);
+            Assert.Equal(@"C:\Program Files\Tool\tool.exe", filename);
+            Assert.Equal(@"/out C:\temp\out ""a b""", args);
+            CommandLineParser.ParseFileNameArgs(@"C:\Program Files\Tool\tool.exe /out C:\temp\out", out filename, out args);
+            Assert.Equal(@"C:\Program Files\Tool\tool.exe", filename);
+            Assert.Equal(@"/out C:\temp\out", args);
         }
 
         [Fact]

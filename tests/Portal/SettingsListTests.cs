@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Evritra.Portal;
 using Evritra.Portal.Controlers;
 using Evritra.Portal.Models;
 using Xunit;
@@ -71,6 +72,38 @@ namespace Evritra.Tests.Portal
             Assert.Equal(@"Software\Evritra\Backup", backup.RegistryPath);
             Assert.Equal("Path", backup.KeyName);
             Assert.Equal(YangtianSubMenuActions.ShowVersion, menus[0].YangtianSubMenus[1].ActionType);
+
+            string file = Path.Combine(AppHelper.StartLocation, "YangtianAppSetting.xml");
+            string shipped = File.ReadAllText(file);
+            File.WriteAllText(file, "<Yangtian><Menu name=\"plain\" display=\"Plain\" /></Yangtian>");
+            try
+            {
+                var plain = ((YangtianAppController)System.Activator.CreateInstance(typeof(YangtianAppController), true)).Menus.Single();
+                Assert.Equal("plain", plain.Name);
+                Assert.Null(plain.Icon);
+            }
+            finally
+            {
+                File.WriteAllText(file, shipped);
+            }
+        }
+
+        [XmlParseMappingSetting(MappingPath = "//Item")]
+        public class ParsedItem
+        {
+            [System.ComponentModel.Description("shown")]
+            public string Label { get; set; }
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void ParsedPropertiesMayCarryOtherAttributes()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<Items><Item Name=\"n\" Label=\"l\" /></Items>");
+            ParsedItem item = XmlObjectParser.ParseXml<ParsedItem>(doc).Single();
+            Assert.Equal("n", item.Name);
+            Assert.Equal("l", item.Label);
         }
     }
 }

@@ -52,6 +52,11 @@ namespace Evritra.Tests.Portal
             ServeWanlikaVersion("2026.07.01");
             Assert.True(RunWanlikaUpdate());
             Assert.Contains("2026.07.01", File.ReadAllText(AppSetting.WanlikaClientSetting));
+
+            ServeWanlikaVersion("2026.07.9");
+            Assert.True(RunWanlikaUpdate());
+            ServeWanlikaVersion("2026.07.10");
+            Assert.True(RunWanlikaUpdate());
         }
 
         [Fact]

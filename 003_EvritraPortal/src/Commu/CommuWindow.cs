@@ -26,7 +26,7 @@ namespace Evritra.Portal.Commu
         {
             // The assistant is started before this window is created, so its process id is known
             // when CalendarCommuWindowTitle is first used.
-            LaunchCalendar(parentWindow);
+            _calendarProcessId = LaunchCalendar(parentWindow);
             _parentWindow = parentWindow;
             _mainWindowHwnd = mainWindowHwnd;
             this.Width = 100;
@@ -94,13 +94,15 @@ namespace Evritra.Portal.Commu
                 psi.WorkingDirectory = Path.GetDirectoryName(exeFile);
                 psi.CreateNoWindow = false;
                 psi.WindowStyle = ProcessWindowStyle.Hidden;
-                Process calendarProcess = Process.Start(psi);
-                _calendarProcessId = calendarProcess.Id;
-                // Blocks until the assistant has an idle message loop, so its window has had a
-                // chance to exist before any message is sent.
-                calendarProcess.WaitForInputIdle();
-                Logger.GetInstance().WriteLog(LogType.Info, "[日程软件]程序启动成功，PID:{0}", calendarProcess.Id);
-                return calendarProcess.Id;
+                using (Process calendarProcess = Process.Start(psi))
+                {
+                    _calendarProcessId = calendarProcess.Id;
+                    // Blocks until the assistant has an idle message loop, so its window has had a
+                    // chance to exist before any message is sent.
+                    calendarProcess.WaitForInputIdle();
+                    Logger.GetInstance().WriteLog(LogType.Info, "[日程软件]程序启动成功，PID:{0}", calendarProcess.Id);
+                    return calendarProcess.Id;
+                }
             }
             catch (Exception ex)
             {
@@ -278,8 +280,10 @@ namespace Evritra.Portal.Commu
                    {
                        try
                        {
-                           Process p = Process.GetProcessById(_calendarProcessId);
-                           p.Kill();
+                           using (Process p = Process.GetProcessById(_calendarProcessId))
+                           {
+                               p.Kill();
+                           }
                            Thread.Sleep(200);
                        }
                        catch { }

@@ -202,8 +202,9 @@ namespace Evritra.Portal.Controlers
             finally
             {
                 // Runs on every path, including errors and the early return, so rotation resumes
-                // whenever cached ads remain.
+                // whenever cached ads remain and the next update is scheduled.
                 _changeAdTimer.Enabled = _adItems != null && _adItems.Count > 0;
+                _updateTimer.Start();
                 Logger.GetInstance().WriteLog(LogType.Info, "广告更新结束。");
             }
         }

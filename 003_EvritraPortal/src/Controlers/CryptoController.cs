@@ -36,7 +36,7 @@ namespace Evritra.Portal.Controlers
         private string _aesKey;
 
         /// <summary>
-        /// CanUseEncrypt ends up true even when the key upload returned false.
+        /// CanUseEncrypt is false when the key upload failed, so uploads go out unencrypted.
         /// </summary>
         private CryptoController()
         {
@@ -45,8 +45,10 @@ namespace Evritra.Portal.Controlers
             {
                 CanUseEncrypt = UpdateNewKey();
             }
-
-            CanUseEncrypt = true;
+            else
+            {
+                CanUseEncrypt = true;
+            }
         }
 
         /// <summary>
@@ -74,8 +76,9 @@ namespace Evritra.Portal.Controlers
         }
 
         /// <summary>
-        /// The new key is saved locally before the upload, so it is kept even if the upload fails.
-        /// The upload carries "machineId key", RSA-encrypted with the public key.
+        /// The new key is saved locally only after the upload succeeded, so a failed upload is
+        /// tried again at the next start. The upload carries "machineId key", RSA-encrypted with
+        /// the public key.
         /// </summary>
         private bool UpdateNewKey()
         {
@@ -84,13 +87,15 @@ namespace Evritra.Portal.Controlers
             _aesKey = Convert.ToBase64String(rijndael.Key);
             _aesVector = Convert.ToBase64String(rijndael.IV);
 
-            AppSetting.AesKey = _aesKey;
-            AppSetting.AesKeyCreateDate = DateTime.Now;
-
             string newKeyTobeEncoding = string.Format("{0} {1}", AppHelper.MachineId, _aesKey);
             string encodedData = this.RsaEncoding(newKeyTobeEncoding);
             var result = ServiceVisitor.NewKeyUpload(encodedData);
             Logger.GetInstance().WriteLog(LogType.Info, "更新AES密钥返回:{0}", result);
+            if (result)
+            {
+                AppSetting.AesKey = _aesKey;
+                AppSetting.AesKeyCreateDate = DateTime.Now;
+            }
             return result;
         }
 

@@ -190,14 +190,18 @@ namespace Evritra.Portal.Controlers
 					}
 				}
 				
+				// The changes go into a copy that replaces Items at once, so a reader on another
+				// thread never enumerates a list while it is changed.
+				List<SpInfo> items = new List<SpInfo>(this.Items);
 				foreach (SpInfo sp in deletedSpList)
 				{
-					this.Items.Remove(sp);
+					items.Remove(sp);
 				}
 				foreach (SpInfo sp in addedSpList)
 				{
-					this.Items.Add(sp);
+					items.Add(sp);
 				}
+				this.Items = items;
 
 				// 当有新增的SP时重置用户方式
 				if (addedSpList.Count > 0)
@@ -279,9 +283,12 @@ namespace Evritra.Portal.Controlers
 
 			try
 			{
+				// Written beside the file first, so a failed serialization leaves the old file.
+				string tempFile = _filename + ".tmp";
+				XmlObjectSerializer.Save(tempFile, this.Items);
 				if (File.Exists(_filename))
 					File.Delete(_filename);
-				XmlObjectSerializer.Save(_filename, this.Items);
+				File.Move(tempFile, _filename);
 			}
 			catch(Exception ex)
 			{

@@ -212,9 +212,10 @@ namespace Evritra.Portal.Controlers
             string clientSettingVersion = GetFileVersion(AppSetting.WanlikaClientSetting);
             string serverSettingVersion = GetFileVersion(AppSetting.WanlikaServerCache);
 
-            // This is an ordinal-style string comparison, not a numeric one. For example, "10"
-            // sorts before "9", so it is not an update. A null version sorts lowest.
-            bool isUpdate = string.Compare(serverSettingVersion, clientSettingVersion) > 0;
+            // Each run of digits is padded to ten places before the text comparison, so "10" sorts
+            // after "9". A null version sorts lowest.
+            Func<string, string> padded = version => version == null ? null : Regex.Replace(version, @"\d+", m => m.Value.PadLeft(10, '0'));
+            bool isUpdate = string.Compare(padded(serverSettingVersion), padded(clientSettingVersion)) > 0;
             Logger.GetInstance().WriteLog(LogType.Info, "[万利卡]服务器设置文件版本: {0}, 客户端设置文件版本: {1}, 是否更新:{2}", serverSettingVersion, clientSettingVersion, isUpdate);
             return isUpdate;
         }

@@ -125,10 +125,10 @@ namespace Evritra.Portal.Controlers
                 }
             }
 
-            // The icon comes from the Url attribute of a child Icon element; an element's Value is
-            // null, so the Url is read whenever the Icon element is present.
+            // The icon comes from the Url attribute of a child Icon element; a menu without one
+            // has no icon.
             XmlNode iconNode = node.SelectSingleNode("Icon");
-            if (string.IsNullOrEmpty(iconNode.Value))
+            if (iconNode != null && string.IsNullOrEmpty(iconNode.Value))
             {
                 menu.Icon = iconNode.Attributes["Url"].Value;
             }
@@ -176,10 +176,13 @@ namespace Evritra.Portal.Controlers
                             break;
                         case "actiontype":
                             {
-                                // Enum.Parse is case sensitive here and throws on an unknown
-                                // action name; the caller catches only XmlException.
-                                subMenu.ActionType = (YangtianSubMenuActions)System.Enum.Parse(
-                                    typeof(YangtianSubMenuActions), attribute.Value);
+                                // Matched without regard to case; an unknown action name keeps
+                                // the default action.
+                                YangtianSubMenuActions action;
+                                if (System.Enum.TryParse(attribute.Value, true, out action))
+                                {
+                                    subMenu.ActionType = action;
+                                }
                             }
                             break;
                         case "filename":

@@ -71,11 +71,17 @@ namespace Evritra.Portal.Cryptography
             psi.WorkingDirectory = AppHelper.ApplicationData;
             psi.Arguments = string.Format("{0} {1}", QuoteArgument(input), QuoteArgument(resultFile));
 
-            var p = Process.Start(psi);
-            var exited = p.WaitForExit(3000);
-            if (!exited || p.ExitCode == 1 || !File.Exists(resultFile))
+            using (var p = Process.Start(psi))
             {
-                return string.Empty;
+                var exited = p.WaitForExit(3000);
+                if (!exited)
+                {
+                    p.Kill();
+                }
+                if (!exited || p.ExitCode == 1 || !File.Exists(resultFile))
+                {
+                    return string.Empty;
+                }
             }
             var result = File.ReadAllText(resultFile);
 

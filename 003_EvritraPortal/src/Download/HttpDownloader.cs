@@ -81,9 +81,7 @@ namespace Evritra.Portal.Download
                 return result;
             } 
             while (count < RetryTimes);
-            // After all retries fail, error is set to null, so callers log an empty message
-            // instead of the last WebException.
-            error = null;
+            // After all retries fail, error keeps the last WebException.
             return false;
         }
 

@@ -104,13 +104,13 @@ namespace Evritra.Portal.Log {
         }
 
         /// <summary>
-        /// Writes only when the configured level is numerically greater than the entry's type; all
-        /// failures are swallowed so logging never throws to the caller.
+        /// Writes only when the entry's type is at or below the configured level; all failures are
+        /// swallowed so logging never throws to the caller.
         /// </summary>
         public void WriteLog(LogType logType, string log) {
             lock (_lockWrite) {
                 try {
-                    if ((int)Level > (int)logType) {
+                    if ((int)Level >= (int)logType) {
                         // Timestamp uses invariant formatting, e.g. "2024-01-05 09:30:00 Info
                         // message", with the type padded to six characters.
                         string writeLog = string.Format("{0} {1,-6} {2}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo), logType, log);

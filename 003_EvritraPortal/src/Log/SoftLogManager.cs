@@ -79,7 +79,15 @@ namespace Evritra.Portal.Log {
                         continue;
                     }
                     foreach (var file in fileList) {
-                        string text = File.ReadAllText(file, Encoding.UTF8);
+                        string text;
+                        try {
+                            text = File.ReadAllText(file, Encoding.UTF8);
+                        }
+                        catch (Exception ex) {
+                            // A file that cannot be read is left for a later run.
+                            Logger.GetInstance().WriteLog(LogType.Error, "[收集软件日志]读取文件{0}错误:{1}", file, ex.ToString());
+                            continue;
+                        }
                         ServiceUploadResult result = ServiceVisitor.UploadSoftLogText(text);
                         bool shouldDeleted = false;
                         // ContentError counts as final: the file is removed like a successful
@@ -210,7 +218,11 @@ namespace Evritra.Portal.Log {
                         Logger.GetInstance().WriteLog(LogType.Info, "[收集软件日志]目录:{0}", value);
                     }
                 }
+                if (subKey != null) {
+                    subKey.Close();
+                }
             }
+            regkey.Close();
             return list;
         }
     }

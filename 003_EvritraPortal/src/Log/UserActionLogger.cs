@@ -59,8 +59,16 @@ namespace Evritra.Portal.Log
 				}
 
 				// On a size or day change the current file is renamed aside, e.g.
-				// Actions_20240105(2).db, then (3) and so on.
-				BackupLogFile();
+				// Actions_20240105(2).db, then (3) and so on. A file that is missing or locked
+				// stays where it is.
+				try
+				{
+					BackupLogFile();
+				}
+				catch (Exception e)
+				{
+					Logger.GetInstance().WriteLog(LogType.Error, "[用户行为日志采集]备份文件{0}错误:{1}。", LogFile, e.ToString());
+				}
 
 				if (differDay)
 				{

@@ -35,8 +35,9 @@ namespace Evritra.Portal.Security
             {
                 MD5 md5 = MD5.Create();
                 var ret = md5.ComputeHash(ByteConverter.GetBytes(stringSourceData));
+                encryptedData = string.Empty;
                 for (int i = 0; i < ret.Length; i++)
-                    encryptedData += ret[i].ToString("X");
+                    encryptedData += ret[i].ToString("X2");
                 return true;
             }
             catch

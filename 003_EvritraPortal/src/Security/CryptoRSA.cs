@@ -87,6 +87,7 @@ namespace Evritra.Portal.Security
                     return false;
                 var rsa = new RSACryptoServiceProvider();
                 rsa.FromXmlString(publicKey);
+                encryptedData = new byte[0];
                 //encrypt data
                 int c = stringSourceData.Length/MaxSourceLength;
                 if (c*MaxSourceLength != stringSourceData.Length)
@@ -132,6 +133,7 @@ namespace Evritra.Portal.Security
                     return false;
                 var rsa = new RSACryptoServiceProvider();
                 rsa.FromXmlString(privateKey);
+                decryptedData = new byte[0];
                 //decrypt data
                 int c = encryptedData.Length/EncryptedLength;
                 for (int i = 0; i < c; i++)

@@ -343,8 +343,8 @@ namespace Evritra.Portal.Settings
         /// </summary>
         private static void AddOrUpdateItem(string sectionName, string key, string value, string comment)
         {
-            // The key is only stored under an existing section. If no section name matches,
-            // nothing is added.
+            // The key is stored under the first section of that name; a section not yet in the file
+            // is added.
             foreach (IniSection sn in _sectionList)
             {
                 if (string.Compare(sectionName, sn.Name, true) == 0)
@@ -364,8 +364,11 @@ namespace Evritra.Portal.Settings
                         }
                     }
                     sn.Items.Add(new IniItem(key, value, comment));
+                    return;
                 }
             }
+            AddSection(sectionName, null);
+            AddOrUpdateItem(sectionName, key, value, comment);
         }
     }
 }

@@ -80,9 +80,16 @@ namespace Evritra.Portal.Settings
 				return defaultValue;
 
             // The cast only succeeds for a DWord value; a string or QWord value stored under the
-            // key throws InvalidCastException.
-            int value = (int)subKey.GetValue(key, defaultValue);
-			subKey.Close();
+            // key throws InvalidCastException, after the sub key is closed.
+            int value;
+			try
+			{
+				value = (int)subKey.GetValue(key, defaultValue);
+			}
+			finally
+			{
+				subKey.Close();
+			}
 			rootKey.Close();
 
 			return value;
@@ -103,6 +110,7 @@ namespace Evritra.Portal.Settings
 				subKey = rootKey.CreateSubKey(path);
 
 			subKey.SetValue(key, value, RegistryValueKind.String);
+			subKey.Close();
 		}
 		public static void WriteKeyInt(RegistryRootType registryRootType, string path, string key, int value)
 		{
@@ -116,6 +124,7 @@ namespace Evritra.Portal.Settings
 				subKey = rootKey.CreateSubKey(path);
 
             subKey.SetValue(key, value, RegistryValueKind.DWord);
+			subKey.Close();
 		}
 		private static RegistryRootType GetRegistryRootType(string type)
 		{
