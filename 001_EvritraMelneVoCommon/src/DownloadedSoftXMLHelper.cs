@@ -45,7 +45,11 @@ namespace Evritra.MelneVo.Common
                 XmlDocument xd = new XmlDocument();
                 try
                 {
-                    xd.Load(DOWNLOAD_SOFTWARELIST_SAVEPATH);
+                    // Read under the lock of SynchroLocalXmlFile, so a save in progress is not read.
+                    lock (asyncLock)
+                    {
+                        xd.Load(DOWNLOAD_SOFTWARELIST_SAVEPATH);
+                    }
                     // ChildNodes[0] is the XML declaration written by CreateDownloadSoftFile, so
                     // index 1 is the root element. A file saved without a declaration would shift
                     // this index.
@@ -74,14 +78,17 @@ namespace Evritra.MelneVo.Common
                         }
                     }
                 }
-                catch (Exception)
+                catch (XmlException)
                 {
 
-                    // Any failure while loading or reading replaces the whole file with an empty
-                    // root, discarding every user's records.
+                    // A file that is not XML is replaced with an empty root.
                     XmlDocument xdl = CreateDownloadSoftFile();
                      
                     xdl.Save(DOWNLOAD_SOFTWARELIST_SAVEPATH);
+                }
+                catch (Exception)
+                {
+                    // A record that cannot be read ends the list here and leaves the file as it is.
                 }
             }
             else
@@ -259,7 +266,7 @@ namespace Evritra.MelneVo.Common
                                         {
                                             case "IconPath":
                                                 {
-                                                    strValue = software.IconLocalPath;
+                                                    strValue = software.IconPath;
                                                     break;
                                                 }
 
@@ -327,8 +334,9 @@ namespace Evritra.MelneVo.Common
                             }
 
                             // blSoftware is shared across all matching user nodes, so the append
-                            // happens only while no earlier matching node held the ID.
-                            if (!blSoftware)
+                            // happens only while no earlier matching node held the ID, and never
+                            // for a deletion.
+                            if (!blSoftware && !blDel)
                             {
                                 nodeUser.ChildNodes[0].AppendChild(InsertNode(doc, softwareID, software));
                             }
@@ -336,8 +344,8 @@ namespace Evritra.MelneVo.Common
                     }
 
                     // When no node exists for this user and machine yet, a new one is built whose
-                    // list holds just this record.
-                    if (!blUser)
+                    // list holds just this record, unless the record is being deleted.
+                    if (!blUser && !blDel)
                     {
 
                         XmlElement xeUser = doc.CreateElement("UserDownloadedSoftware");

@@ -36,6 +36,7 @@ namespace Evritra.MelneVo.Common
             {
                 string message = LanguageHelper.RetrieveValue("System_ErrorMessage_UnhandledExpMessage") + policy + "'. ";
                 message += Environment.NewLine + handlingException.ToString();
+                System.Diagnostics.Trace.WriteLine(message);
             }
             
         }

@@ -101,6 +101,8 @@ namespace Evritra.MelneVo.Common
                     break;
                 }
             }
+            queryCollection.Dispose();
+            query.Dispose();
 
             return _mac;
         }
@@ -209,6 +211,8 @@ namespace Evritra.MelneVo.Common
                     rtnTable.Rows.Add(row);
                 }
             }
+            mgmtCollection.Dispose();
+            mgmt.Dispose();
             return rtnTable;
 
         }
@@ -275,6 +279,8 @@ namespace Evritra.MelneVo.Common
             {
                 detectResult = mgt["AddressWidth"].ToString();
             }
+            getCol.Dispose();
+            mgts.Dispose();
 
             return detectResult;
         }  

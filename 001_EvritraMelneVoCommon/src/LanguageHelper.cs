@@ -39,7 +39,10 @@ namespace Evritra.MelneVo.Common
                         XmlDocument doc = new XmlDocument();
                         // No external entities or DTDs are resolved while loading.
                         doc.XmlResolver = null;
-                        doc.Load(stream);
+                        using (stream)
+                        {
+                            doc.Load(stream);
+                        }
                         // The root element must be Language. Each child's element name becomes the
                         // key and its text the value. A repeated name makes Add throw, which ends
                         // the load at that point.

@@ -144,6 +144,8 @@ namespace Evritra.MelneVo.Common
                 // WMI reports ProcessID as uint32, which is converted to int here.
                 KillProcessAndChildren(Convert.ToInt32(mo["ProcessID"]));
             }
+            moc.Dispose();
+            searcher.Dispose();
 
             try
             {

@@ -166,7 +166,7 @@ namespace Evritra.MelneVo.Common
             {
                 bool result = false;
                 // LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Run
-                rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
                 if (rk == null)
                 {
                     return result;

@@ -52,9 +52,10 @@ namespace Evritra.MelneVo.Common
             int totalentries;
             IntPtr pBuf;
             List<string> list = new List<string>();
-            // Null server means the local machine, and level 0 selects LOCALGROUP_USERS_INFO_0.
-            // Any nonzero status gives an empty list, so an unknown user reads as "in no group".
-            if (0 != (NetUserGetLocalGroups(null, userName, 0, 0, out pBuf, 1024, out entriesread, out totalentries)))
+            // Null server means the local machine, level 0 selects LOCALGROUP_USERS_INFO_0, and -1
+            // (MAX_PREFERRED_LENGTH) lets the buffer hold every group. Any nonzero status gives an
+            // empty list, so an unknown user reads as "in no group".
+            if (0 != (NetUserGetLocalGroups(null, userName, 0, 0, out pBuf, -1, out entriesread, out totalentries)))
                 return list;
 
             if (entriesread > 0)

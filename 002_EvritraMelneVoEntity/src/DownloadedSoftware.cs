@@ -104,11 +104,8 @@ namespace Evritra.MelneVo.Entity
         /// <summary>
         /// 获取或设置下载软件的状态，通过xml的序列化方式存储
         /// </summary>
-        [XmlIgnore]
         public SoftStatus SoftStatus
         {
-            // Not serialized because of XmlIgnore, so after a round trip through XML this reads
-            // BaseStatus (0) until set again.
             get { return softStatus; }
             set 
             { 
@@ -126,8 +123,7 @@ namespace Evritra.MelneVo.Entity
         /// </summary>
         public SoftStatus UpdateSoftStatues
         {
-            // Unlike SoftStatus this one is serialized, so an update state survives saving while
-            // the download state does not.
+            // Serialized like SoftStatus, so an update state survives saving.
             get { return updateSoftStatus; }
             set { updateSoftStatus = value; }
         }

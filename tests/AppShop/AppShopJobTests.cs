@@ -14,6 +14,7 @@ using Evritra.MelneVo.Common.Utils;
 using Evritra.MelneVo.Entity;
 using Evritra.MelneVo.Entity.Enum;
 using Evritra.MelneVo.ServiceProxy;
+using Evritra.Stubs;
 using Xunit;
 
 namespace Evritra.Tests.AppShop
@@ -106,11 +107,32 @@ namespace Evritra.Tests.AppShop
         public void MyAppsShowsARowPerSoftwareOrTheEmptyNotice()
         {
             MyAppsUserDataControl myApps = new MyAppsUserDataControl();
+            Control panel = myApps.Controls.Find("pnlContainer", true).Single();
             myApps.DataSource = new List<DownloadedSoftware>();
-            Assert.Equal("You have no downloaded applications.", myApps.Controls.Find("pnlContainer", true).Single().Controls.OfType<MessageControl>().Single().Text);
+            Assert.Equal("You have no downloaded applications.", panel.Controls.OfType<MessageControl>().Single().Text);
 
             myApps.DataSource = new List<DownloadedSoftware> { Describe("101"), Describe("102") };
             Assert.Equal(new[] { "Notes", "Clock" }, myApps.DownLoadedDataControls.Select(row => row.DownloadedSoftware.SoftwareName));
+
+            // A new list replaces the rows, and a removed row leaves the panel and the row list.
+            myApps.DataSource = new List<DownloadedSoftware> { Describe("101"), Describe("102") };
+            DownLoadedDataControl clockRow = myApps.DownLoadedDataControls[1];
+            myApps.Remove(0);
+            Assert.Equal(new[] { clockRow }, panel.Controls.OfType<DownLoadedDataControl>());
+            Assert.Equal(new[] { clockRow }, myApps.DownLoadedDataControls);
+            myApps.Remove(clockRow.DownloadedSoftware);
+            Assert.Empty(panel.Controls);
+            Assert.Empty(myApps.DownLoadedDataControls);
+
+            MyAppsUserDataControl fresh = new MyAppsUserDataControl();
+            int height = fresh.Height;
+            fresh.Add(Describe("102"), false, false);
+            Assert.Equal(height + 59, fresh.Height);
+
+            // An icon address that is no address gives the shop's own icon.
+            DownloadedSoftware noIcon = Describe("102");
+            noIcon.IconPath = "no icon";
+            Assert.NotNull(Find<PictureBox>(new DownLoadedDataControl(noIcon, 0), "picbImage").Image);
             // The rows fetch their icons; the downloads end on the UI thread.
             Pump(() => false, 2);
         }
@@ -128,6 +150,12 @@ namespace Evritra.Tests.AppShop
             Assert.True(File.Exists(Path.Combine(_downloads, "alice", "notes.zip", "setupq.bat")));
             DownloadedSoftware saved = DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", HardwareHelper.GetLocalMac()).Single();
             Assert.Equal(package, saved.SavePath);
+
+            // Downloaded without install, a package is only downloaded.
+            DownloadedSoftware clock = Describe("102");
+            new DownLoadedDataControl(clock, 1).DownLoad(false);
+            Assert.True(Pump(() => DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", HardwareHelper.GetLocalMac())
+                .Single(s => s.SoftwareID == "102").SoftStatus == SoftStatus.DownloadSucceed, 20), clock.SoftStatus.ToString());
             Assert.Contains(HardwareHelper.GetLocalMac(), NetworkInterface.GetAllNetworkInterfaces()
                 .Select(n => string.Join(":", n.GetPhysicalAddress().GetAddressBytes().Select(b => b.ToString("X2")))));
         }
@@ -181,24 +209,69 @@ namespace Evritra.Tests.AppShop
             host.Close();
         }
 
+        /// <summary>
+        /// Lists the software as an update from 0.9 to 1.0 in a shown window and clicks its Update
+        /// button.
+        /// </summary>
+        private static UpdateDataControl ClickUpdate(MyUpdateUserDataControl updates, DownloadedSoftware soft, Form host)
+        {
+            soft.Version = "0.9";
+            soft.LatestVersion = "1.0";
+            updates.DataSource = new List<DownloadedSoftware> { soft };
+            UpdateDataControl row = updates.UpdateDataControls.Single();
+            host.Controls.Add(updates);
+            host.Show();
+            Click(Find<PictureBox>(row, "btnUpdate"));
+            return row;
+        }
+
         [Fact]
         public void AnUpdateDownloadsBesideTheOldPackage()
         {
             DownloadedSoftware notes = Describe("101");
-            notes.Version = "0.9";
-            notes.LatestVersion = "1.0";
             MyUpdateUserDataControl updates = new MyUpdateUserDataControl();
-            updates.DataSource = new List<DownloadedSoftware> { notes };
-            UpdateDataControl row = updates.UpdateDataControls.Single();
+            DownloadedSoftware noIcon = Describe("102");
+            noIcon.IconPath = "no icon";
+            updates.DataSource = new List<DownloadedSoftware> { noIcon };
+            Assert.NotNull(Find<PictureBox>(updates.UpdateDataControls.Single(), "picImage").Image);
             Form host = new Form();
-            host.Controls.Add(updates);
-            host.Show();
-            Click(Find<PictureBox>(row, "btnUpdate"));
+            ClickUpdate(updates, notes, host);
 
             Assert.True(Pump(() => notes.UpdateSoftStatues == SoftStatus.InstallFailed, 20), notes.UpdateSoftStatues + " " + notes.SavePath + " " + File.Exists(notes.SavePath ?? ""));
             Assert.Equal(Path.Combine(_downloads, "alice", "notes.zip.upgrade"), notes.SavePath);
             Assert.Equal(long.Parse(notes.SoftwareSize), new FileInfo(notes.SavePath).Length);
             host.Close();
+        }
+
+        [Fact]
+        public void APausedUpdateShowsStartAndIsKeptPaused()
+        {
+            PortalServer slow = new PortalServer(8767, PortalData.ServerFolder, 100);
+            slow.Start();
+            try
+            {
+                DownloadedSoftware notes = Describe("101");
+                notes.SoftwareURL = notes.SoftwareURL.Replace(":8765/", ":8767/");
+                Form host = new Form();
+                UpdateDataControl row = ClickUpdate(new MyUpdateUserDataControl(), notes, host);
+                Pump(() => false, 1);
+                Click(Find<Label>(row, "btnStop"));
+
+                Assert.True(Pump(() => notes.UpdateSoftStatues == SoftStatus.DownloadPaused, 10), notes.UpdateSoftStatues.ToString());
+                Assert.True(Find<Label>(row, "btnStart").Visible);
+                Assert.Equal(SoftStatus.DownloadPaused, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", HardwareHelper.GetLocalMac()).Single().UpdateSoftStatues);
+                host.Close();
+            }
+            finally
+            {
+                slow.Stop();
+            }
+        }
+
+        [Fact]
+        public void ABrowserControlOpenedOnAnAddressIsSetUpLikeAnEmptyOne()
+        {
+            Assert.True(new WebBrowserControl("http://127.0.0.1:8765/appshop/home.html").WebBrowser.ScriptErrorsSuppressed);
         }
 
         [Fact]

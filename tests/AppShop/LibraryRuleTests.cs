@@ -46,6 +46,15 @@ namespace Evritra.Tests.AppShop
 
             DownloadedSoftXMLHelper.SynchroLocalXmlFile("alice", "M1", "2", Soft("2", SoftStatus.DownloadPaused), true);
             Assert.Equal(new[] { "1" }, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1").Select(s => s.SoftwareID));
+            DownloadedSoftXMLHelper.SynchroLocalXmlFile("alice", "M1", "2", Soft("2", SoftStatus.DownloadPaused), true);
+            DownloadedSoftXMLHelper.SynchroLocalXmlFile("carol", "M1", "4", Soft("4", SoftStatus.DownloadPaused), true);
+            Assert.Equal(new[] { "1" }, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1").Select(s => s.SoftwareID));
+            Assert.Equal(2, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("AllUser", "M1").Count);
+
+            // A record whose state cannot be read leaves the others in the file.
+            File.WriteAllText(AppShopData.DownloadedSoftwareXml, File.ReadAllText(AppShopData.DownloadedSoftwareXml).Replace("InstallFailed", "Paused"));
+            DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1");
+            Assert.Equal(new[] { "3" }, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("bob", "M1").Select(s => s.SoftwareID));
 
             File.WriteAllText(AppShopData.DownloadedSoftwareXml, "not xml");
             Assert.Empty(DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1"));
@@ -61,6 +70,9 @@ namespace Evritra.Tests.AppShop
             Assert.Equal("http://h/7.zip", soft.SoftwareURL);
             Assert.Equal("1.2", soft.Version);
             Assert.Null(DownloadedSoftXMLHelper.XMLToEntityDownloadedSoft(string.Empty).SoftwareID);
+
+            DownloadedSoftware paused = new DownloadedSoftware { SoftwareID = "8", SoftStatus = SoftStatus.DownloadPaused };
+            Assert.Equal(SoftStatus.DownloadPaused, XMLHelper.XMLToEntity<DownloadedSoftware>(XMLHelper.EntityToXML(paused), "List/Software").SoftStatus);
         }
 
         [Fact]

@@ -157,12 +157,16 @@ namespace Evritra.MelneVo.Common.CommonWindows
         {
             // These handlers run outside the constructor's try block, so a missing image file
             // throws from the event.
+            System.Drawing.Image oldImage = pictureBoxClose.Image;
             pictureBoxClose.Image = new System.Drawing.Bitmap(System.IO.Path.Combine(CommonValue.ButtonImagePath, "03on.png"));
+            if (oldImage != null) oldImage.Dispose();
         }
 
         private void pictureBoxClose_MouseLeave(object sender, EventArgs e)
         {
+            System.Drawing.Image oldImage = pictureBoxClose.Image;
             pictureBoxClose.Image = new System.Drawing.Bitmap(System.IO.Path.Combine(CommonValue.ButtonImagePath, "03a.png"));
+            if (oldImage != null) oldImage.Dispose();
         }
 
         /// <summary>

@@ -131,7 +131,7 @@ namespace Evritra.MelneVo.Common.Controls
                     return;
 
                 if (File.Exists(downloadedSoftware.SavePath)
-                 && (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing))
+                 && (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing || downloadedSoftware.SoftStatus == SoftStatus.DownloadSucceed))
                 {
                     this.DownloadedInstall();
                 }
@@ -155,8 +155,8 @@ namespace Evritra.MelneVo.Common.Controls
                 }
                 else
                 {
-                    downloadedSoftware.SoftStatus = SoftStatus.InstallSucceed;
-                    SetInstallButtonEnable(InstallStatus.InstallSucceed);
+                    downloadedSoftware.SoftStatus = SoftStatus.DownloadSucceed;
+                    SetInstallButtonEnable(InstallStatus.NotInstall);
                     DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
                 }
             });
@@ -242,6 +242,10 @@ namespace Evritra.MelneVo.Common.Controls
                 {
                     Stop(null, null);
                 }));
+            }
+            else
+            {
+                Stop(null, null);
             }
             Logging.WriteLog("Download Failed:" + e.Message, "General", 2);
         }
@@ -505,6 +509,7 @@ namespace Evritra.MelneVo.Common.Controls
         {
             try
             {
+                Image oldImage = this.btnInstall.Image;
                 string lang = LocalCodeInfo.LocalLanguage;
                 switch (status)
                 {
@@ -558,6 +563,7 @@ namespace Evritra.MelneVo.Common.Controls
                         btnInstall.Cursor = Cursors.Hand;
                         break;
                 }
+                if (oldImage != null && oldImage != this.btnInstall.Image) oldImage.Dispose();
             }
             catch (Exception ex)
             {
@@ -582,7 +588,7 @@ namespace Evritra.MelneVo.Common.Controls
                 this.progressBar.Visible = false;
                 this.SetInstallButtonEnable(Entity.Enum.InstallStatus.InstallSucceed);
             }
-            else if (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing)
+            else if (downloadedSoftware.SoftStatus == SoftStatus.InstallFailed || downloadedSoftware.SoftStatus == SoftStatus.Installing || downloadedSoftware.SoftStatus == SoftStatus.DownloadSucceed)
             {
                 this.btnStart.Visible = false;
                 this.btnStop.Visible = false;

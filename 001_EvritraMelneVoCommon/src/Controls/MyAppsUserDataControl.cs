@@ -25,9 +25,10 @@ namespace Evritra.MelneVo.Common.Controls
             get { return dataSource; }
             set
             {
-                // Old rows are removed first, so a null value leaves the panel empty and the
-                // height unchanged.
+                // Old rows are removed from the panel and the row list first, so a null value
+                // leaves both empty and the height unchanged.
                 this.pnlContainer.Controls.Clear();
+                downLoadedDataControls.Clear();
                 dataSource = value;
                 // List.Sort works in place, so the caller's list is itself reordered by
                 // DownloadTime, oldest first.
@@ -117,7 +118,7 @@ namespace Evritra.MelneVo.Common.Controls
                 dataSource = new List<Entity.DownloadedSoftware>();
             }
             //如果数据源为空时移除整个数据区
-            if (dataSource.Count == 0)
+            else if (dataSource.Count == 0)
             {
                 this.pnlContainer.Controls.Clear();
                 this.Height -= 59;
@@ -151,7 +152,8 @@ namespace Evritra.MelneVo.Common.Controls
                 throw new Exception(LanguageHelper.RetrieveValue("System_ErrorMessage_BeyondIndex"));
             }
             dataSource.RemoveAt(index);
-            this.Controls.RemoveAt(index);
+            this.pnlContainer.Controls.RemoveAt(index);
+            downLoadedDataControls.RemoveAt(index);
         }
 
         /// <summary>
@@ -172,7 +174,8 @@ namespace Evritra.MelneVo.Common.Controls
                 if (object.ReferenceEquals(downloadedSoftware, item))
                 {
                     dataSource.RemoveAt(i);
-                    this.Controls.RemoveAt(i);
+                    this.pnlContainer.Controls.RemoveAt(i);
+                    downLoadedDataControls.RemoveAt(i);
                 }
             }
         }

@@ -75,9 +75,10 @@ namespace Evritra.MelneVo.Common.Controls
             get { return dataSource; }
             set
             {
-                // Clearing the container and zeroing its height first means each assignment starts
-                // an empty list instead of appending to the old rows.
+                // Clearing the container and the row list and zeroing its height first means each
+                // assignment starts an empty list instead of appending to the old rows.
                 this.pnlContainer.Controls.Clear();
+                this.updateDataControls.Clear();
                 this.pnlContainer.Height = 0;
                 this.dataSource = value;
 
@@ -102,8 +103,6 @@ namespace Evritra.MelneVo.Common.Controls
                             control.TurnToDetailEvent += this.ImageClick;
                         }
                         this.pnlContainer.Controls.Add(control);
-                        // This list is never cleared here, so rows from earlier assignments stay
-                        // in UpdateDataControls.
                         this.updateDataControls.Add(control);
                         this.Width = control.Width;
                         this.Height += control.Height;
@@ -154,6 +153,7 @@ namespace Evritra.MelneVo.Common.Controls
             // Assumes a control's index in pnlContainer matches its item's index in dataSource.
             this.Height -= this.pnlContainer.Controls[index].Height;
             this.pnlContainer.Controls.RemoveAt(index);
+            this.updateDataControls.RemoveAt(index);
         }
         private void Remove(DownloadedSoftware item)
         {
@@ -173,6 +173,7 @@ namespace Evritra.MelneVo.Common.Controls
                     this.dataSource.RemoveAt(i);
                     this.Height -= this.pnlContainer.Controls[i].Height;
                     this.pnlContainer.Controls.RemoveAt(i);
+                    this.updateDataControls.RemoveAt(i);
                 }
             }
         }

@@ -185,6 +185,7 @@ namespace Evritra.MelneVo.Common.Controls
                     {
                         this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
                         this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
 
                         Logging.WriteLog("Install Failed ", "General", (int)LogLevel.Exception);
                         return;
@@ -197,7 +198,15 @@ namespace Evritra.MelneVo.Common.Controls
                 {
                     DownloadImageHelper.DownloadFileAsync(software.IconPath, software.IconLocalPath, (s, e) =>
                         {
-                            this.picImage.Image = new Bitmap(software.IconLocalPath);
+                            try
+                            {
+                                this.picImage.Image = new Bitmap(software.IconLocalPath);
+                            }
+                            catch (Exception)
+                            {
+                                this.picImage.Image = Properties.Resources.Appshop64;
+                                File.Delete(software.IconLocalPath);
+                            }
                         });
                 }
                 else
@@ -356,8 +365,9 @@ namespace Evritra.MelneVo.Common.Controls
                     {
                         btnStart.Visible = true;
                         btnStop.Visible = false;
-                        this.dataSoruce.SoftStatus = SoftStatus.DownloadPaused;
+                        this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
                         this.blDownloading = false;
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
                     }
                     if (e.State == DownloadState.WaitingForReconnect)
                     {
@@ -385,8 +395,9 @@ namespace Evritra.MelneVo.Common.Controls
             {
                 btnStart.Visible = true;
                 btnStop.Visible = false;
-                this.dataSoruce.SoftStatus = SoftStatus.DownloadPaused;
+                this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
                 this.blDownloading = false;
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
             }
             if (e.State == DownloadState.WaitingForReconnect)
             {
@@ -407,6 +418,10 @@ namespace Evritra.MelneVo.Common.Controls
                 {
                     this.btnStop_Click(null, null);
                 }));
+            }
+            else
+            {
+                this.btnStop_Click(null, null);
             }
             Logging.WriteLog("Download Failed", "General", (int)LogLevel.Exception);
         }
@@ -488,7 +503,9 @@ namespace Evritra.MelneVo.Common.Controls
                     case SoftStatus.DetectBegin:
                         break;
                 }
+                Image oldImage = this.btnUpdate.Image;
                 this.btnUpdate.Image = new Bitmap(imagePath);
+                if (oldImage != null) oldImage.Dispose();
                 this.btnUpdate.Enabled = enableUpdate;
             }
             catch (Exception ex)

@@ -107,7 +107,10 @@ void DownloadBegin();
             {
                 // The casts expect url and frame to be strings and statusCode to be an int. Any
                 // other type throws InvalidCastException inside the COM callback.
-                parent.OnNavigateError(new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel));
+                WebBrowserNavigateErrorEventArgs e = new WebBrowserNavigateErrorEventArgs((string)url, (string)frame, (int)statusCode, cancel);
+                parent.OnNavigateError(e);
+                // A handler's Cancel goes back to the browser.
+                cancel = e.Cancel;
             }
             /// <summary>
             /// download begin event

@@ -46,6 +46,7 @@ namespace Evritra.MelneVo.Common.Controls
             {
                 // Hooks script errors after each download, because each new document has its own
                 // window.
+                web2.Document.Window.Error -= new HtmlElementErrorEventHandler(Window_Error);
                 web2.Document.Window.Error += new HtmlElementErrorEventHandler(Window_Error);
             }
         }
@@ -56,9 +57,8 @@ namespace Evritra.MelneVo.Common.Controls
         /// Constructor
         /// </summary>
         /// <param name="url"></param>
-        public WebBrowserControl(string url)
+        public WebBrowserControl(string url) : this()
         {
-            InitializeComponent();
             // new Uri throws UriFormatException for a relative or malformed address.
             webBrowser.Url = new Uri(url);
         }

@@ -32,16 +32,16 @@ namespace Evritra.MelneVo.Common.Exceptions
         {
         }
 
+        private readonly DateTime createdDateTime = DateTime.Now;
+
         /// <summary>
-        /// The current date and time
+        /// The date and time the exception was created
         /// </summary>
         public DateTime CreatedDateTime
         {
             get
             {
-                // Evaluated on every read, so this gives the time of reading, not the time the
-                // exception was created.
-                return DateTime.Now;
+                return createdDateTime;
             }
         }
         /// <summary>

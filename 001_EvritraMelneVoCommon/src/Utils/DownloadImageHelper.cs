@@ -15,15 +15,15 @@ namespace Evritra.MelneVo.Common.Utils
             try
             {
                 WebClient client = new WebClient();
-                // A bad url throws in new Uri; the error is dropped and the handler is never
-                // called.
-                client.DownloadFileAsync(new Uri(url), fileName);
-                // The handler is attached after the download has started.
+                // The handler is attached before the download starts; a bad url throws in new Uri
+                // and the handler is called with the error.
                 client.DownloadFileCompleted += handler;
+                client.DownloadFileAsync(new Uri(url), fileName);
             }
             catch (Exception ex)
             {
                 errlog = ex.Message;
+                handler(null, new System.ComponentModel.AsyncCompletedEventArgs(ex, false, null));
                 return;
             }
         }
