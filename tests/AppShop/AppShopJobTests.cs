@@ -106,16 +106,19 @@ namespace Evritra.Tests.AppShop
         [Fact]
         public void MyAppsShowsARowPerSoftwareOrTheEmptyNotice()
         {
+            // The server is asked first: the rows' icon downloads end on the UI thread, which a
+            // call to the server would block.
+            List<DownloadedSoftware> softs = new[] { "101", "102", "101", "102", "102", "102" }.Select(Describe).ToList();
             MyAppsUserDataControl myApps = new MyAppsUserDataControl();
             Control panel = myApps.Controls.Find("pnlContainer", true).Single();
             myApps.DataSource = new List<DownloadedSoftware>();
             Assert.Equal("You have no downloaded applications.", panel.Controls.OfType<MessageControl>().Single().Text);
 
-            myApps.DataSource = new List<DownloadedSoftware> { Describe("101"), Describe("102") };
+            myApps.DataSource = softs.GetRange(0, 2);
             Assert.Equal(new[] { "Notes", "Clock" }, myApps.DownLoadedDataControls.Select(row => row.DownloadedSoftware.SoftwareName));
 
             // A new list replaces the rows, and a removed row leaves the panel and the row list.
-            myApps.DataSource = new List<DownloadedSoftware> { Describe("101"), Describe("102") };
+            myApps.DataSource = softs.GetRange(2, 2);
             DownLoadedDataControl clockRow = myApps.DownLoadedDataControls[1];
             myApps.Remove(0);
             Assert.Equal(new[] { clockRow }, panel.Controls.OfType<DownLoadedDataControl>());
@@ -126,11 +129,11 @@ namespace Evritra.Tests.AppShop
 
             MyAppsUserDataControl fresh = new MyAppsUserDataControl();
             int height = fresh.Height;
-            fresh.Add(Describe("102"), false, false);
+            fresh.Add(softs[4], false, false);
             Assert.Equal(height + 59, fresh.Height);
 
             // An icon address that is no address gives the shop's own icon.
-            DownloadedSoftware noIcon = Describe("102");
+            DownloadedSoftware noIcon = softs[5];
             noIcon.IconPath = "no icon";
             Assert.NotNull(Find<PictureBox>(new DownLoadedDataControl(noIcon, 0), "picbImage").Image);
             // The rows fetch their icons; the downloads end on the UI thread.
