@@ -349,6 +349,7 @@ namespace Evritra.MelneVo.Common.Controls
                     downloadedSoftware.SoftStatus = SoftStatus.InstallFailed;
                     this.SetInstallButtonEnable(InstallStatus.NotInstall);
                     Logging.WriteLog("Install Failed ", "General", 2);
+                    DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), downloadedSoftware.SoftwareID, downloadedSoftware, false);
                 }
                 else
                 {
