@@ -46,6 +46,7 @@ namespace Evritra.Tests.AppShop
 
             DownloadedSoftXMLHelper.SynchroLocalXmlFile("alice", "M1", "2", Soft("2", SoftStatus.DownloadPaused), true);
             Assert.Equal(new[] { "1" }, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1").Select(s => s.SoftwareID));
+            // Deleting a record that is no longer there, or one of a user with no records, adds nothing.
             DownloadedSoftXMLHelper.SynchroLocalXmlFile("alice", "M1", "2", Soft("2", SoftStatus.DownloadPaused), true);
             DownloadedSoftXMLHelper.SynchroLocalXmlFile("carol", "M1", "4", Soft("4", SoftStatus.DownloadPaused), true);
             Assert.Equal(new[] { "1" }, DownloadedSoftXMLHelper.GetDownloadedSoftListByUserFromLocal("alice", "M1").Select(s => s.SoftwareID));
