@@ -485,7 +485,7 @@ namespace Evritra.MelneVo.Common.Controls
             pnlLineRight.Width = 1;
             pnlLineRight.BackColor = borderColor;
 
-            BackColor = Color.FromArgb(247, 247, 247);
+            BackColor = Color.FromArgb(CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND);
             btnStart.Text = LanguageHelper.RetrieveValue("UserControl_APP_DownloadStart");
             btnStop.Text = LanguageHelper.RetrieveValue("UserControl_APP_DownloadStop");
 

@@ -22,10 +22,10 @@ namespace Evritra.MelneVo.Common.Controls
         private PictureBox picBoxTopRight;
         private static int MIN_HEIGHT = 600;
         /// <summary>
-        /// 0x3e8 is 1000, so the minimum frame is 1000 by 600 pixels and the designer layout below
-        /// is built at exactly that size.
+        /// The minimum frame is 1000 by 600 pixels, and the designer layout below is built at
+        /// exactly that size.
         /// </summary>
-        private static int MIN_WIDTH = 0x3e8;
+        private static int MIN_WIDTH = 1000;
         private Panel pnlBottom;
         private TableLayoutPanel pnlContainer;
         private Panel pnlMiddleLeft;

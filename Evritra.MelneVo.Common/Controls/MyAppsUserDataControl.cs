@@ -197,7 +197,7 @@ namespace Evritra.MelneVo.Common.Controls
                 pnlBottomMidle.Height = 1;
                 pnlBottomMidle.BackColor = Color.FromArgb(200, 200, 200);
                 this.Height = ControlHeight;
-                this.BackColor = Color.FromArgb(247, 247, 247);
+                this.BackColor = Color.FromArgb(CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND);
             }
             catch (Exception ex)
             {

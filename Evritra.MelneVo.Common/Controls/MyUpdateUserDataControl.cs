@@ -53,7 +53,7 @@ namespace Evritra.MelneVo.Common.Controls
                 this.pnlBottomMidle.Height = 1;
                 this.pnlBottomMidle.BackColor = Color.FromArgb(200, 200, 200);
                 this.Height = this.ControlHeight;
-                this.BackColor = Color.FromArgb(247, 247, 247); 
+                this.BackColor = Color.FromArgb(CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND); 
             }
             catch (Exception e)
             {

@@ -291,7 +291,7 @@ namespace Evritra.MelneVo.Common.Controls
 
                 this.btnStart.Text = LanguageHelper.RetrieveValue("UserControl_APP_DownloadStart");
                 this.btnStop.Text = LanguageHelper.RetrieveValue("UserControl_APP_DownloadStop");
-                this.BackColor = Color.FromArgb(247, 247, 247);
+                this.BackColor = Color.FromArgb(CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND, CommonValue.COLOR_BACKGROUND);
                 this.Height = 59;
 
                 this.picImage.Click += (obj, e) =>

@@ -77,9 +77,8 @@ namespace Evritra.MelneVo.Common.GlobleVariables
         {
             get
             {
-                // 0x35 is 53, the height for other cultures. en-US uses 50 and zh-CN uses 0x30,
-                // which is 48.
-                int controlHeight = 0x35;
+                // 53 is the height for other cultures. en-US uses 50 and zh-CN uses 48.
+                int controlHeight = 53;
                 if (SystemLanguage != null)
                 {
                     if ("en-US" == SystemLanguage)
@@ -89,7 +88,7 @@ namespace Evritra.MelneVo.Common.GlobleVariables
                     }
                     if ("zh-CN" == SystemLanguage)
                     {
-                        controlHeight = 0x30;
+                        controlHeight = 48;
                     }
                 }
                 return controlHeight;
