@@ -378,8 +378,8 @@ namespace Evritra.MelneVo.Common
             XmlElement xeSoft = doc.CreateElement("Software");
             xeSoft.SetAttribute("ID", softwareID);
 
-            XmlElement xeSNmame = doc.CreateElement("SoftwareName");
-            xeSNmame.InnerText = software.SoftwareName;
+            XmlElement xeSName = doc.CreateElement("SoftwareName");
+            xeSName.InnerText = software.SoftwareName;
 
             XmlElement xeILocalPath = doc.CreateElement("IconLocalPath");
             xeILocalPath.InnerText = software.IconLocalPath;               
@@ -412,7 +412,7 @@ namespace Evritra.MelneVo.Common
             XmlElement xeVersion = doc.CreateElement("Version");
             xeVersion.InnerText = software.Version;
 
-            xeSoft.AppendChild(xeSNmame);
+            xeSoft.AppendChild(xeSName);
             xeSoft.AppendChild(xeILocalPath);
             xeSoft.AppendChild(xeIsPay);
             xeSoft.AppendChild(xeDownTime);

@@ -21,14 +21,14 @@ namespace Evritra.MelneVo.Common
         /// from the logging or the policy are caught here, so this call never passes them to the
         /// caller.
         /// </summary>
-        public static  void HandleException(string calssName,Exception ex, string policy)
+        public static  void HandleException(string className,Exception ex, string policy)
         {
             bool rethrow = false;
 
             try
             {
 
-                Logging.WriteLog(calssName + "  " + ex.Message);
+                Logging.WriteLog(className + "  " + ex.Message);
 
                 rethrow = ExceptionPolicy.HandleException(ex, policy);
             }

@@ -12,7 +12,7 @@ namespace Evritra.MelneVo.Common
     public class FileHelper
     {
         [DllImport("kernel32.dll")]
-        public static extern int GetPrivateProfileInt(string section, string key, int def, string filePat);
+        public static extern int GetPrivateProfileInt(string section, string key, int def, string filePath);
         public static string GetSoftURL(string softId)
         {
             ServiceProxy proxy = new ServiceProxy();

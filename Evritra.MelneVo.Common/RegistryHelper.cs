@@ -20,74 +20,74 @@ namespace Evritra.MelneVo.Common
             try
             {
                 //LocalMachine\SOFTWARE\INPSDK
-                RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\INPSDK");
+                RegistryKey inpsdkKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\INPSDK");
                 //LocalMachine\SOFTWARE\Evritra\MelneVo\Widget
-                RegistryKey rk1 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\MelneVo\\Widget");
+                RegistryKey widgetKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\MelneVo\\Widget");
                 //LocalMachine\SOFTWARE\Evritra\
-                RegistryKey rk2 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra");
+                RegistryKey evritraKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra");
 
 
-                if (rk != null)
+                if (inpsdkKey != null)
                 {
-                    string[] subKeyName = rk.GetSubKeyNames();
+                    string[] subKeyName = inpsdkKey.GetSubKeyNames();
                     foreach (string item in subKeyName)
                     {
                         RegistrySoftwareInfo softwareInfo = new RegistrySoftwareInfo();
                         // The subkey name is stored as is, without parsing.
                         softwareInfo.SoftwareGuid = item;
-                        RegistryKey rk12 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\INPSDK\\" + item);
+                        RegistryKey subKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\INPSDK\\" + item);
 
                         // A missing value leaves DisplayName or DisplayVersion unset on that
                         // entry.
-                        if (rk12 != null && rk12.GetValue("DisplayName") != null)
+                        if (subKey != null && subKey.GetValue("DisplayName") != null)
                         {
-                            softwareInfo.DisplayName = rk12.GetValue("DisplayName").ToString();
+                            softwareInfo.DisplayName = subKey.GetValue("DisplayName").ToString();
                         }
-                        if (rk12 != null && rk12.GetValue("DisplayVersion") != null)
+                        if (subKey != null && subKey.GetValue("DisplayVersion") != null)
                         {
-                            softwareInfo.DisplayVersion = rk12.GetValue("DisplayVersion").ToString();
+                            softwareInfo.DisplayVersion = subKey.GetValue("DisplayVersion").ToString();
                         }
                         list.Add(softwareInfo);
                     }
                 }
-                if (rk1 != null)
+                if (widgetKey != null)
                 {
-                    string[] subKeyName = rk1.GetSubKeyNames();
+                    string[] subKeyName = widgetKey.GetSubKeyNames();
                     foreach (string item in subKeyName)
                     {
                         RegistrySoftwareInfo softwareInfo = new RegistrySoftwareInfo();
                         softwareInfo.SoftwareGuid = item;
-                        RegistryKey rk12 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\MelneVo\\Widget\\" + item);
+                        RegistryKey subKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\MelneVo\\Widget\\" + item);
 
-                        if (rk12 != null && rk12.GetValue("DisplayName") != null)
+                        if (subKey != null && subKey.GetValue("DisplayName") != null)
                         {
-                            softwareInfo.DisplayName = rk12.GetValue("DisplayName").ToString();
+                            softwareInfo.DisplayName = subKey.GetValue("DisplayName").ToString();
                         }
-                        if (rk12 != null && rk12.GetValue("DisplayVersion") != null)
+                        if (subKey != null && subKey.GetValue("DisplayVersion") != null)
                         {
-                            softwareInfo.DisplayVersion = rk12.GetValue("DisplayVersion").ToString();
+                            softwareInfo.DisplayVersion = subKey.GetValue("DisplayVersion").ToString();
                         }
                         list.Add(softwareInfo);
                     }
                 }
                 // Lists every direct subkey of SOFTWARE\Evritra, including MelneVo when present.
                 // Nothing removes duplicates across the three roots.
-                if (rk2 != null)
+                if (evritraKey != null)
                 {
-                    string[] subKeyName = rk2.GetSubKeyNames();
+                    string[] subKeyName = evritraKey.GetSubKeyNames();
                     foreach (string item in subKeyName)
                     {
                         RegistrySoftwareInfo softwareInfo = new RegistrySoftwareInfo();
                         softwareInfo.SoftwareGuid = item;
-                        RegistryKey rk12 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\" + item);
+                        RegistryKey subKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Evritra\\" + item);
 
-                        if (rk12 != null && rk12.GetValue("DisplayName") != null)
+                        if (subKey != null && subKey.GetValue("DisplayName") != null)
                         {
-                            softwareInfo.DisplayName = rk12.GetValue("DisplayName").ToString();
+                            softwareInfo.DisplayName = subKey.GetValue("DisplayName").ToString();
                         }
-                        if (rk12 != null && rk12.GetValue("DisplayVersion") != null)
+                        if (subKey != null && subKey.GetValue("DisplayVersion") != null)
                         {
-                            softwareInfo.DisplayVersion = rk12.GetValue("DisplayVersion").ToString();
+                            softwareInfo.DisplayVersion = subKey.GetValue("DisplayVersion").ToString();
                         }
                         list.Add(softwareInfo);
                     }

@@ -53,7 +53,7 @@ namespace Evritra.MelneVo.Common
         public static void LogOutUser()
         {
             // The URL is built before the token is cleared below, because it needs the old token.
-            string requtestUrl = string.Format(CommonValue.LogoutURL, User.CurrentUser.Token);
+            string requestUrl = string.Format(CommonValue.LogoutURL, User.CurrentUser.Token);
             //注销用户
             User.LoginMode = LoginMode.Logout;
             User.CurrentUser.ID = string.Empty;
@@ -62,7 +62,7 @@ namespace Evritra.MelneVo.Common
             {
                 // Navigate starts the request without waiting for it, so local state is already
                 // cleared even if the request later fails.
-                webBrowser.Navigate(requtestUrl);
+                webBrowser.Navigate(requestUrl);
                 // The log line masks the token with "***" so it never reaches the log.
                 Logging.WriteLog("Request URL:" + string.Format(CommonValue.LogoutURL, "***"), "General", 2);
             }
@@ -77,7 +77,7 @@ namespace Evritra.MelneVo.Common
         /// </summary>
         public static void ShutDownUser()
         {
-            // Only a user who is logged in or offline becomes OUTLINE; NONE stays NONE.
+            // Only a user who is logged in or shut down becomes ShutDown; Logout stays Logout.
             if (User.LoginMode != LoginMode.Logout)
             {
                 //注销用户
@@ -91,15 +91,14 @@ namespace Evritra.MelneVo.Common
         /// <returns></returns>
         public static bool CheckUserLogin()
         {
-            bool needLogin = true;
-            // Shows a modal prompt as a side effect, so this must be called on the UI thread. The
-            // variable is true when the user is logged in.
+            bool isLoggedIn = true;
+            // Shows a modal prompt as a side effect, so this must be called on the UI thread.
             if (User.LoginMode != LoginMode.Login)
             {
                 new PromptMessageWindow(LanguageHelper.RetrieveValue("System_LoginInfomation_NotifyNoLogin"), PromptMessageMode.Information).ShowDialog();
-                needLogin = false;
+                isLoggedIn = false;
             }
-            return needLogin;
+            return isLoggedIn;
         }
     }
 }

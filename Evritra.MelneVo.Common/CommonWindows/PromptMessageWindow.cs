@@ -24,7 +24,7 @@ namespace Evritra.MelneVo.Common.CommonWindows
        
         PictureBox btnYes = new PictureBox();
         PictureBox btnCancel = new PictureBox();
-        private int yWidth = 5;
+        private int buttonTop = 5;
 
         /// <summary>
         /// PromptMessageWindow
@@ -123,7 +123,7 @@ namespace Evritra.MelneVo.Common.CommonWindows
             this.btnYes.Size = new System.Drawing.Size(85, 28);
             // Centres the button: with palButton 280 wide and the button 85 wide, x = (280 - 85) /
             // 2 = 97. Clearing the panel first leaves only this button.
-            this.btnYes.Location = new System.Drawing.Point((this.palButton.Width - this.btnYes.Width) / 2, yWidth);
+            this.btnYes.Location = new System.Drawing.Point((this.palButton.Width - this.btnYes.Width) / 2, buttonTop);
             this.btnYes.TabStop = false;
             this.btnYes.Click += new System.EventHandler(this.btnYes_Click);
 
@@ -137,14 +137,14 @@ namespace Evritra.MelneVo.Common.CommonWindows
             this.btnYes.Size = new System.Drawing.Size(85, 28);
             // Centres each button in its half of the 280-wide palButton: (140 - 85) / 2 = 27 for
             // Yes, and 27 + 140 = 167 for Cancel.
-            this.btnYes.Location = new System.Drawing.Point((this.palButton.Width / 2 - this.btnYes.Width) / 2, yWidth);
+            this.btnYes.Location = new System.Drawing.Point((this.palButton.Width / 2 - this.btnYes.Width) / 2, buttonTop);
             this.btnYes.TabStop = false;
             this.btnYes.Click += new System.EventHandler(this.btnYes_Click);
 
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(85, 28);
             this.btnCancel.Location = new System.Drawing.Point(
-                (this.palButton.Width / 2 - this.btnYes.Width) / 2 + this.palButton.Width / 2, yWidth);
+                (this.palButton.Width / 2 - this.btnYes.Width) / 2 + this.palButton.Width / 2, buttonTop);
             this.btnCancel.TabStop = false;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 

@@ -26,7 +26,7 @@ namespace Evritra.MelneVo.Common.Controls
 
         private DownloadHelper downloadHelper;
 
-        private DownloadedSoftware dataSoruce;
+        private DownloadedSoftware dataSource;
 
         #endregion
 
@@ -50,14 +50,14 @@ namespace Evritra.MelneVo.Common.Controls
 
                 this.btnStart.Visible = false;
                 this.btnStop.Visible = true;
-                this.dataSoruce.UpdateSoftStatues = SoftStatus.Updating;
+                this.dataSource.UpdateSoftStatues = SoftStatus.Updating;
                 this.blDownloading = true;
 
-                dataSoruce.SavePath = FileHelper.GetSavePathForUpgrade(this.dataSoruce.SoftwareURL);
+                dataSource.SavePath = FileHelper.GetSavePathForUpgrade(this.dataSource.SoftwareURL);
 
                 this.downloadHelper.Start();
-                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
-                this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
+                this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
             };
         }
 
@@ -87,22 +87,22 @@ namespace Evritra.MelneVo.Common.Controls
         {
             get
             {
-                return this.dataSoruce;
+                return this.dataSource;
             }
             set
             {
-                this.dataSoruce = value;
+                this.dataSource = value;
             }
         }
         public DownloadedSoftware DataSource
         {
             get
             {
-                return this.dataSoruce;
+                return this.dataSource;
             }
             set
             {
-                this.dataSoruce = value;
+                this.dataSource = value;
                 this.BindingData(value);
             }
         }
@@ -137,7 +137,7 @@ namespace Evritra.MelneVo.Common.Controls
         {
             if (software != null)
             {
-                this.downloadHelper = new DownloadHelper(this.dataSoruce);
+                this.downloadHelper = new DownloadHelper(this.dataSource);
                 this.downloadHelper.OnExceptionOccuredEvent += this.OnExceptionOccuredEvent;
                 this.downloadHelper.OnProgressChangedEvent += this.downloadHelper_OnProgressChangedEvent;
                 this.downloadHelper.OnDownloadStateChangedEvent += this.OnDownloadStateChangedEvent;
@@ -145,33 +145,33 @@ namespace Evritra.MelneVo.Common.Controls
                 {
                     this.blDownloading = false;
 
-                    if (!File.Exists(this.dataSoruce.SavePath))
+                    if (!File.Exists(this.dataSource.SavePath))
                     {
-                        this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
-                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
-                        this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                        this.dataSource.UpdateSoftStatues = SoftStatus.InstallFailed;
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
+                        this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
                         return;
                     }
 
-                    this.dataSoruce.UpdateSoftStatues = SoftStatus.Installing;
-                    DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
-                    this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                    this.dataSource.UpdateSoftStatues = SoftStatus.Installing;
+                    DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
+                    this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
                     ///这里说明文件已经存在，直接解压安装
                     string directory;
-                    bool isSuccess = FileHelper.UnCompressZipFile(this.dataSoruce.SavePath, out directory);
+                    bool isSuccess = FileHelper.UnCompressZipFile(this.dataSource.SavePath, out directory);
                     if (!isSuccess)
                     {
-                        this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
-                        this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                        this.dataSource.UpdateSoftStatues = SoftStatus.InstallFailed;
+                        this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
 
                         Logging.WriteLog("Install Failed ", "General", (int)LogLevel.Exception);
-                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
                         return;
                     }
-                    directory = FileHelper.GetDirectoryPath(this.dataSoruce.SavePath);
-                    this.dataSoruce.SoftwareType = FileHelper.CheckType(directory, this.dataSoruce.SoftwareType);
+                    directory = FileHelper.GetDirectoryPath(this.dataSource.SavePath);
+                    this.dataSource.SoftwareType = FileHelper.CheckType(directory, this.dataSource.SoftwareType);
                     int id = 0;
-                    if (this.dataSoruce.SoftwareType == ((int)CategoryType.Widget).ToString())
+                    if (this.dataSource.SoftwareType == ((int)CategoryType.Widget).ToString())
                     {
                         //start the setup exe directly
                         WidgetInfo info = XMLHelper.GetWidgetInfo(directory);
@@ -183,14 +183,14 @@ namespace Evritra.MelneVo.Common.Controls
                     }
                     if (id == -1)
                     {
-                        this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
-                        this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
-                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                        this.dataSource.UpdateSoftStatues = SoftStatus.InstallFailed;
+                        this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
 
                         Logging.WriteLog("Install Failed ", "General", (int)LogLevel.Exception);
                         return;
                     }
-                    SoftwareCollection.RunningProcessList.Add(id, this.dataSoruce.SoftwareID);
+                    SoftwareCollection.RunningProcessList.Add(id, this.dataSource.SoftwareID);
                 };
 
                 software.IconLocalPath = FileHelper.GetDownloadIconPath(software.IconPath);
@@ -226,9 +226,9 @@ namespace Evritra.MelneVo.Common.Controls
                 this.lblName.Font = new System.Drawing.Font("Microsoft YaHei", 9F, System.Drawing.FontStyle.Regular,
                    System.Drawing.GraphicsUnit.Point, ((byte)(134)));
                 this.btnUpdate.Tag = software;
-                this.picImage.Tag = this.dataSoruce.SoftwareID;
-                this.lblName.Tag = this.dataSoruce.SoftwareID;
-                this.lblDate.Text = string.IsNullOrEmpty(this.dataSoruce.DownloadTime) ? string.Empty : Convert.ToDateTime(this.dataSoruce.DownloadTime).ToString("yyyy.MM.dd");
+                this.picImage.Tag = this.dataSource.SoftwareID;
+                this.lblName.Tag = this.dataSource.SoftwareID;
+                this.lblDate.Text = string.IsNullOrEmpty(this.dataSource.DownloadTime) ? string.Empty : Convert.ToDateTime(this.dataSource.DownloadTime).ToString("yyyy.MM.dd");
 
 
                 if (string.IsNullOrEmpty(software.Version))
@@ -238,29 +238,29 @@ namespace Evritra.MelneVo.Common.Controls
                     DownloadedSoftware softInfo = DownloadedSoftXMLHelper.XMLToEntityDownloadedSoft(xml);
                     software.Version = softInfo.Version;
                 }
-                this.progressBar.Value = FileHelper.CalculateProgress(this.dataSoruce.SavePath, this.dataSoruce.SoftwareSize);
+                this.progressBar.Value = FileHelper.CalculateProgress(this.dataSource.SavePath, this.dataSource.SoftwareSize);
 
-                if (dataSoruce.UpdateSoftStatues == SoftStatus.InstallFinish)
+                if (dataSource.UpdateSoftStatues == SoftStatus.InstallFinish)
                 {
-                    dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
+                    dataSource.UpdateSoftStatues = SoftStatus.InstallFailed;
                 }
-                this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
             }
         }
 
         private void OnProcessExited(object sender, EventArgs e)
         {
             SoftwareCollection.RunningProcessList.Remove((sender as Process).Id);
-            string directory = FileHelper.GetDirectoryPath(this.dataSoruce.SavePath);
-            if (InstalledHelper.IntallOrNot(dataSoruce))
+            string directory = FileHelper.GetDirectoryPath(this.dataSource.SavePath);
+            if (InstalledHelper.IntallOrNot(dataSource))
             {
-                this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFinish;
-                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
-                this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                this.dataSource.UpdateSoftStatues = SoftStatus.InstallFinish;
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
+                this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
                 try
                 {
                     ServiceProxy proxy = new ServiceProxy();
-                    proxy.UpdateDownloadID(this.dataSoruce.SoftwareID, User.CurrentUser.ID);
+                    proxy.UpdateDownloadID(this.dataSource.SoftwareID, User.CurrentUser.ID);
                 }
                 catch (Exception ex)
                 {
@@ -269,9 +269,9 @@ namespace Evritra.MelneVo.Common.Controls
             }
             else
             {
-                this.dataSoruce.UpdateSoftStatues = SoftStatus.InstallFailed;
-                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
-                this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
+                this.dataSource.UpdateSoftStatues = SoftStatus.InstallFailed;
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
+                this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
             }
         }
 
@@ -325,9 +325,9 @@ namespace Evritra.MelneVo.Common.Controls
             this.blDownloading = true;
             this.btnStart.Visible = false;
             this.btnStop.Visible = true;
-            this.dataSoruce.UpdateSoftStatues = SoftStatus.Updating;
-            this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
-            DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+            this.dataSource.UpdateSoftStatues = SoftStatus.Updating;
+            this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
+            DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
             this.downloadHelper.Start();
         }
 
@@ -365,18 +365,18 @@ namespace Evritra.MelneVo.Common.Controls
                     {
                         btnStart.Visible = true;
                         btnStop.Visible = false;
-                        this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
+                        this.dataSource.UpdateSoftStatues = SoftStatus.DownloadPaused;
                         this.blDownloading = false;
-                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
                     }
                     if (e.State == DownloadState.WaitingForReconnect)
                     {
                         this.blDownloading = false;
                         btnStart.Visible = true;
                         btnStop.Visible = false;
-                        this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
-                        this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
-                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                        this.dataSource.UpdateSoftStatues = SoftStatus.DownloadPaused;
+                        this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
+                        DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
                     }
                 
                 }
@@ -395,18 +395,18 @@ namespace Evritra.MelneVo.Common.Controls
             {
                 btnStart.Visible = true;
                 btnStop.Visible = false;
-                this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
+                this.dataSource.UpdateSoftStatues = SoftStatus.DownloadPaused;
                 this.blDownloading = false;
-                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
             }
             if (e.State == DownloadState.WaitingForReconnect)
             {
                 this.blDownloading = false;
                 btnStart.Visible = true;
                 btnStop.Visible = false;
-                this.dataSoruce.UpdateSoftStatues = SoftStatus.DownloadPaused;
-                this.ChangeSoftwareStatus(this.dataSoruce.UpdateSoftStatues);
-                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSoruce.SoftwareID, this.dataSoruce, false);
+                this.dataSource.UpdateSoftStatues = SoftStatus.DownloadPaused;
+                this.ChangeSoftwareStatus(this.dataSource.UpdateSoftStatues);
+                DownloadedSoftXMLHelper.SynchroLocalXmlFile(User.CurrentUser.ID, HardwareHelper.GetLocalMac(), this.dataSource.SoftwareID, this.dataSource, false);
             }
         }
 

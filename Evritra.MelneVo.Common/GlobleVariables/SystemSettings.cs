@@ -11,7 +11,7 @@ namespace Evritra.MelneVo.Common.GlobleVariables
 
     public class SystemSettings
     {
-        private static string defultFilePath;
+        private static string defaultFilePath;
         private static string downloadPath;
 
         /// <summary>
@@ -20,13 +20,13 @@ namespace Evritra.MelneVo.Common.GlobleVariables
         /// </summary>
         static SystemSettings()
         {
-            defultFilePath = ConfigAppSettingsHelper.GetValue("defultFilePath");
+            defaultFilePath = ConfigAppSettingsHelper.GetValue("defultFilePath");
             downloadPath = ConfigAppSettingsHelper.GetValue("filePath");
-            if (!Directory.Exists(GerDriverName(defultFilePath)))
+            if (!Directory.Exists(GerDriverName(defaultFilePath)))
             {
                 // If the default path's drive is missing, it is moved onto the system drive by
                 // swapping its first two characters, such as "D:", for that drive.
-                defultFilePath = SystemDriver + defultFilePath.Substring(2);
+                defaultFilePath = SystemDriver + defaultFilePath.Substring(2);
             }
             // The loop repeats until the path's drive exists or the user declines, which clears
             // the download folder. Yes sets it to the default path and saves that.
@@ -36,7 +36,7 @@ namespace Evritra.MelneVo.Common.GlobleVariables
                 DialogResult result = window.ShowDialog();
                 if (result == DialogResult.Yes)
                 {
-                    downloadPath = defultFilePath;
+                    downloadPath = defaultFilePath;
                     ConfigAppSettingsHelper.SetValue("filePath", downloadPath);
                 }
                 else
