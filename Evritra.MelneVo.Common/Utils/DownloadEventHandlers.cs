@@ -2,12 +2,11 @@ namespace Evritra.MelneVo.Common.Utils {
     public delegate void DownloadCompletedEventHandler();
 
     /// <summary>
-    /// DownloadEventArgs here is the delegate's own type parameter, so callers may supply any
-    /// argument type.
+    /// TEventArgs is the delegate's own type parameter, so callers may supply any argument type.
     /// </summary>
-    public delegate void DownloadProgressChangedEventHandler<DownloadEventArgs>(object sender, DownloadEventArgs e);
+    public delegate void DownloadProgressChangedEventHandler<TEventArgs>(object sender, TEventArgs e);
 
-    public delegate void DownloadStateChangedEventHandler<DownloadEventArgs>(object sender, DownloadEventArgs e);
+    public delegate void DownloadStateChangedEventHandler<TEventArgs>(object sender, TEventArgs e);
 
-    public delegate void ExceptionEventHandler<DownloadEventArgs>(object sender, DownloadEventArgs e);
+    public delegate void ExceptionEventHandler<TEventArgs>(object sender, TEventArgs e);
 }
