@@ -251,8 +251,7 @@ namespace Evritra.MelneVo.Common
                                     // the save below no longer contains it.
                                     if (blDel)
                                     {
-                                        XmlNode nodeParentNode = nodeSoft.ParentNode;
-                                        nodeParentNode.RemoveChild(nodeSoft);
+                                        nodeSoft.ParentNode.RemoveChild(nodeSoft);
                                     }
 
                                     // Only child elements already present are overwritten; a field

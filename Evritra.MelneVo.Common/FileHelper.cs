@@ -169,8 +169,7 @@ namespace Evritra.MelneVo.Common
         public static string GetDirectoryPath(string fileName)
         {
             string full = Path.GetFullPath(fileName);
-            string unCompressFolderName = Path.Combine(Path.GetDirectoryName(full), Path.GetFileNameWithoutExtension(fileName));
-            return unCompressFolderName;
+            return Path.Combine(Path.GetDirectoryName(full), Path.GetFileNameWithoutExtension(fileName));
         }
 
         public static string GetDownloadIconPath(string url)
@@ -191,8 +190,7 @@ namespace Evritra.MelneVo.Common
                 double totalSize = 0.0;
                 FileStream resumeFileStream = File.OpenRead(localFileName);
                 localFileSize = resumeFileStream.Length;
-                bool re = double.TryParse(totalFileSize, out totalSize);
-                if (re)
+                if (double.TryParse(totalFileSize, out totalSize))
                 {
                     if (totalSize == 0.0)
                     {
@@ -201,7 +199,7 @@ namespace Evritra.MelneVo.Common
                     }
                     // For example 512 of 2048 bytes gives 25. The cast truncates, so 99.9 shows as
                     // 99.
-                    progressValue = (int)(((double)localFileSize / totalSize) * 100.0);
+                    progressValue = (int)((localFileSize / totalSize) * 100.0);
                     if (progressValue > 100)
                     {
                         progressValue = 0;
@@ -295,14 +293,10 @@ namespace Evritra.MelneVo.Common
                 BinaryReader r = new BinaryReader(fs);
                 string bx;
                 byte buffer = r.ReadByte();
-                byte[] buffer1 = new byte[2];
-                byte temp = buffer;
-                buffer1[0] = temp;
                 // The first two bytes are joined as decimal text and compared against fixed
                 // signatures. Files under two bytes, or that cannot be opened, return false.
                 bx = buffer.ToString();
                 buffer = r.ReadByte();
-                buffer1[1] = buffer;
                 bx = bx + buffer.ToString();
                 r.Close();
                 fs.Close();

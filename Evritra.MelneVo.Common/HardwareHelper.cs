@@ -116,8 +116,7 @@ namespace Evritra.MelneVo.Common
             string _HostName = Dns.GetHostName();  //获取计算机名  
             IPHostEntry _IpEntry = Dns.GetHostByName(_HostName); //会返回所有地址、别名和ip地址  
             // If the host resolves to no address, indexing the empty list throws.
-            string _IpAddress = _IpEntry.AddressList[0].ToString(); //得到本地IpV4地址，另一个是IPV6  
-            return _IpAddress;
+            return _IpEntry.AddressList[0].ToString(); //得到本地IpV4地址，另一个是IPV6  
         }
 
         /// <summary>   

@@ -11,9 +11,7 @@ namespace Evritra.MelneVo.Common
         /// <returns></returns>
         public static List<RegistrySoftwareInfo> GetInstallSoftwareList()
         {
-            List<RegistrySoftwareInfo> installedListRegistry = RegistryHelper.GetInstalledSoftWare();
-
-            return installedListRegistry;
+            return RegistryHelper.GetInstalledSoftWare();
         }
 
         /// <summary>

@@ -34,7 +34,6 @@ namespace Evritra.MelneVo.Common
                     try
                     {
                         Assembly assembly = Assembly.GetExecutingAssembly();
-                        string[] names = assembly.GetManifestResourceNames();
                         Stream stream = assembly.GetManifestResourceStream("Evritra.MelneVo.Common.Languages." + LocalCodeInfo.LocalLanguage + ".xml");
                         XmlDocument doc = new XmlDocument();
                         // No external entities or DTDs are resolved while loading.

@@ -28,8 +28,7 @@ namespace Evritra.MelneVo.Common
           // The window is hidden by WindowStyle. CreateNoWindow has no effect while shell execute
           // is used.
           startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-          int processId = StartProcess(startInfo, process_Exited);
-          return processId;
+          return StartProcess(startInfo, process_Exited);
         }
 
         /// <summary>
@@ -52,8 +51,7 @@ namespace Evritra.MelneVo.Common
             startInfo.Arguments = args;
             startInfo.CreateNoWindow = false;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            int processId = StartProcess(startInfo, process_Exited);
-            return processId;
+            return StartProcess(startInfo, process_Exited);
         }
 
         public static int StartProcess(string directoryName, string args, EventHandler process_Exited)
@@ -64,8 +62,7 @@ namespace Evritra.MelneVo.Common
             startInfo.Arguments = args;
             startInfo.CreateNoWindow = false;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            int processId = StartProcess(startInfo, process_Exited);
-            return processId;
+            return StartProcess(startInfo, process_Exited);
         }
 
 
@@ -82,8 +79,7 @@ namespace Evritra.MelneVo.Common
             startInfo.Arguments = args;
             startInfo.CreateNoWindow = false;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            int processId = StartProcess(startInfo, process_Exited);
-            return processId;
+            return StartProcess(startInfo, process_Exited);
         }
 
         private static int StartProcess(ProcessStartInfo processStartInfo, EventHandler process_Exited)

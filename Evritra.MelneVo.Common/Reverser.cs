@@ -83,8 +83,7 @@ namespace Evritra.MelneVo.Common
 
         private void Swap(ref object x, ref object y)
         {
-            object temp = null;
-            temp = x;
+            object temp = x;
             x = y;
             y = temp;
         }

@@ -47,7 +47,6 @@ namespace Evritra.MelneVo.Common
         private static List<string> GetLocalUserGroups(string userName)
         {
             //get   LocalGroup   
-            string str = String.Empty;
             int entriesread;
             int totalentries;
             IntPtr pBuf;
@@ -61,7 +60,7 @@ namespace Evritra.MelneVo.Common
             if (entriesread > 0)
             {
                 LOCALGROUP_USERS_INFO_0[] LocalUsergroup = new LOCALGROUP_USERS_INFO_0[entriesread];
-                IntPtr iptr = (IntPtr)pBuf;
+                IntPtr iptr = pBuf;
                 for (int i = 0; i < entriesread; i++)
                 {
                     LocalUsergroup[i] = (LOCALGROUP_USERS_INFO_0)Marshal.PtrToStructure(iptr, typeof(LOCALGROUP_USERS_INFO_0));

@@ -28,16 +28,12 @@ namespace Evritra.MelneVo.Common
         /// <returns></returns>
         public static List<MenuItemEntity> GetEntityListFromDoc()
         {
-            List<MenuItemEntity> lstEntity = new List<MenuItemEntity>();
-
             // Loads the menu file for the current language from the Resources folder next to the
             // executable; if the file is missing, the load exception reaches the caller.
             string xmlString = GetXMLFromDoc();
             // Top-level menus are the Item elements directly under Root/Items; the elements nested
             // inside them become submenus.
-            lstEntity = XMLToEntityList(xmlString, "Root/Items/Item");
-
-            return lstEntity;
+            return XMLToEntityList(xmlString, "Root/Items/Item");
         }
 
         /// <summary>

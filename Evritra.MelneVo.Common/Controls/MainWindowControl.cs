@@ -49,8 +49,7 @@ namespace Evritra.MelneVo.Common.Controls
             // minus the window's top from mouse-down. With the top at 100 and the mouse at 750 the
             // height becomes 650, and at 650 the height would be 550, under 600, so nothing
             // changes.
-            Point location = Control.MousePosition;
-            if (location.Y - this.currentPoint.Y >= MIN_HEIGHT)
+            if (Control.MousePosition.Y - this.currentPoint.Y >= MIN_HEIGHT)
             {
                 base.Parent.Height = Control.MousePosition.Y - this.currentPoint.Y;
                 if (base.Parent.Height < MIN_HEIGHT)
@@ -104,8 +103,7 @@ namespace Evritra.MelneVo.Common.Controls
         /// </summary>
         private void ChangeMiddleRightSize()
         {
-            Point location = Control.MousePosition;
-            if (location.X - this.currentPoint.X >= MIN_WIDTH)
+            if (Control.MousePosition.X - this.currentPoint.X >= MIN_WIDTH)
             {
                 base.SuspendLayout();
                 base.Parent.Width = Control.MousePosition.X - this.currentPoint.X;

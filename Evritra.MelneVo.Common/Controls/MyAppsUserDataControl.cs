@@ -215,9 +215,7 @@ namespace Evritra.MelneVo.Common.Controls
             }
             Reverser<Entity.DownloadedSoftware> reverser = new Reverser<Entity.DownloadedSoftware>(typeof(Entity.DownloadedSoftware), "DownloadTime",
                 ReverserInfo.Direction.ASC, ReverserInfo.CompareType.DATETIME);
-            List<Entity.DownloadedSoftware> sortTemp = dataSource;
-            sortTemp.Sort(reverser);
-            dataSource = sortTemp;
+            dataSource.Sort(reverser);
         }     
     }
 }

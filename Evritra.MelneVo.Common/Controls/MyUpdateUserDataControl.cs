@@ -194,14 +194,12 @@ namespace Evritra.MelneVo.Common.Controls
             Reverser<DownloadedSoftware> reverser = new Reverser<DownloadedSoftware>(typeof(DownloadedSoftware),
               "DownloadTime", ReverserInfo.Direction.ASC, ReverserInfo.CompareType.DATETIME);
 
-            List<DownloadedSoftware> subscribeList = this.dataSource;
-            if (subscribeList == null)
+            if (this.dataSource == null)
             {
                 return;
             }
 
-            subscribeList.Sort(reverser);
-            this.dataSource = subscribeList;
+            this.dataSource.Sort(reverser);
             
         }
     }

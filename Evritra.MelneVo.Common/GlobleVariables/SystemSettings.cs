@@ -59,18 +59,13 @@ namespace Evritra.MelneVo.Common.GlobleVariables
         /// </summary>
         private static bool ExistDriver(string path)
         {
-            bool isExist = true;
-            string driverName = path.Split(new char[] { '\\' })[0].ToString();
-            if (!Directory.Exists(driverName))
-            {
-                isExist = false;
-            }
-            return isExist;
+            string driverName = path.Split(new char[] { '\\' })[0];
+            return Directory.Exists(driverName);
         }
 
         public static string GerDriverName(string path)
         {
-            return path.Split(new char[] { '\\' })[0].ToString();
+            return path.Split(new char[] { '\\' })[0];
         }
 
         public static int ControlHeight
@@ -117,8 +112,7 @@ namespace Evritra.MelneVo.Common.GlobleVariables
             {
                 if (!string.IsNullOrEmpty(DownloadPath))
                 {
-                    string path = Path.Combine(DownloadPath, User.CurrentUser.ID);
-                    return path;
+                    return Path.Combine(DownloadPath, User.CurrentUser.ID);
                 }
                 return string.Empty;
             }

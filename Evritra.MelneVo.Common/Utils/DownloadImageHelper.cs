@@ -11,7 +11,6 @@ namespace Evritra.MelneVo.Common.Utils
 
         public static void DownloadFileAsync(string url, string fileName,System.ComponentModel.AsyncCompletedEventHandler handler)
         {
-            string errlog = string.Empty;
             try
             {
                 WebClient client = new WebClient();
@@ -22,7 +21,6 @@ namespace Evritra.MelneVo.Common.Utils
             }
             catch (Exception ex)
             {
-                errlog = ex.Message;
                 handler(null, new System.ComponentModel.AsyncCompletedEventArgs(ex, false, null));
                 return;
             }
@@ -35,7 +33,6 @@ namespace Evritra.MelneVo.Common.Utils
         /// <param name="fileName">下载文件名</param>
         public static void DownloadFile(string url, string fileName)
         {
-            string errlog = string.Empty;
             try
             {
                 WebClient client = new WebClient();
@@ -43,9 +40,8 @@ namespace Evritra.MelneVo.Common.Utils
                 // checking the file.
                 client.DownloadFile(url, fileName);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                errlog = ex.Message;
                 return;
             }
         }
