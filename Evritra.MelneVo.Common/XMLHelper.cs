@@ -47,7 +47,6 @@ namespace Evritra.MelneVo.Common
             // xml must not be null; an empty string skips parsing and returns an empty list.
             if (xml.Length > 0)
             {
-                list = new List<MenuItemEntity>();
                 XmlDocument xDoc = new XmlDocument();
                 // With no resolver, external DTDs and entities referenced by the document are not
                 // fetched while loading.
