@@ -62,7 +62,7 @@ namespace Evritra.Portal.NSP
         /// Success is int.MaxValue, not zero, so test equality with NSP_SUCCESS rather than
         /// checking for zero or non-negative.
         /// </summary>
-        NSP_SUCCESS = 2147483647,
+        NSP_SUCCESS = int.MaxValue,
         NSP_FAIL = -1001,
         NSP_FALSE = -1002,
         NSP_INVALIDARG = -1003,
