@@ -43,23 +43,23 @@ namespace Evritra.Portal
 
         public static bool IsShowWeather()
         {
-            string sIsShowFlashWindows = IniSetting.ReadSettingString("system", "IsShowWeather");
+            string sIsShowWeather = IniSetting.ReadSettingString("system", "IsShowWeather");
             
-            if (string.IsNullOrEmpty(sIsShowFlashWindows))
+            if (string.IsNullOrEmpty(sIsShowWeather))
             {
                 return false;
             }
             // "true" and "false" are taken as is. "auto" shows the feature only on Intel CPUs.
             // Empty or any other text means hidden.
-            if (String.Compare(sIsShowFlashWindows, "true", StringComparison.OrdinalIgnoreCase) == 0)
+            if (String.Compare(sIsShowWeather, "true", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 return true;
             }
-            if (String.Compare(sIsShowFlashWindows, "false", StringComparison.OrdinalIgnoreCase) == 0)
+            if (String.Compare(sIsShowWeather, "false", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 return false;
             }
-            if (String.Compare(sIsShowFlashWindows, "auto", StringComparison.OrdinalIgnoreCase) == 0)
+            if (String.Compare(sIsShowWeather, "auto", StringComparison.OrdinalIgnoreCase) == 0)
             {
                 return IsIntelCpu();
             }

@@ -126,7 +126,7 @@ namespace Evritra.Portal
         /// 获取服务器SP的版本
         /// </summary>
         /// <returns></returns>
-        public static SpInfo[] GetPortalServerSerivceInfoList()
+        public static SpInfo[] GetPortalServerServiceInfoList()
         {
             string cpuType = AppHelper.IsIntelCpu() ? "Intel" : "AMD";
             string soStr = string.Format("{0} {1}", AppHelper.MachineId, cpuType);

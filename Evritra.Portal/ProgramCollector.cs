@@ -225,7 +225,7 @@ namespace Evritra.Portal
         /// <returns>文件转换结果</returns>
         private List<ProgramItem> BatchConvertLinkFiles(List<string> linkFileList)
         {
-            var fileInfoMap = new List<ProgramItem>();
+            var programItems = new List<ProgramItem>();
             var shortCutParser = new ShortCutParser(); //解析link文件类
 
             foreach (var linkFile in linkFileList)
@@ -235,7 +235,7 @@ namespace Evritra.Portal
                     var programName = shortCutParser.GetLocalizedFileName(linkFile); //程序名称就是指link文件名
                     var programIcon = IconExtractor.Extract(linkFile, IconSize.Small);
                     var programItem = new ProgramItem(programName, linkFile, programIcon);
-                    fileInfoMap.Add(programItem);
+                    programItems.Add(programItem);
                 }
                 catch (ArgumentException)
                 {
@@ -247,7 +247,7 @@ namespace Evritra.Portal
                 }
             }
             shortCutParser.Dispose();
-            return fileInfoMap;
+            return programItems;
         }
 
         #endregion

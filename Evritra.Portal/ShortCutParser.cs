@@ -86,7 +86,7 @@ namespace Evritra.Portal
                 string[] values = resText.Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 resFile = values[0];
                 resFile = resFile.Replace("@", "");
-                resFile = ExpendEnvVarInPath(resFile);
+                resFile = ExpandEnvVarInPath(resFile);
                 // Removing "-" turns the negative resource id written in Desktop.ini into a
                 // positive one.
                 resId = Convert.ToInt32(values[1].Replace("-", ""));
@@ -98,7 +98,7 @@ namespace Evritra.Portal
             }
         }
      
-        private string ExpendEnvVarInPath(string path)
+        private string ExpandEnvVarInPath(string path)
         {
             string result = path;
             if (ReEnvVar.IsMatch(result))

@@ -392,20 +392,20 @@ namespace Evritra.Portal.Controlers
             // An ad counts only when an .html or .htm file has a .swf with the same base name; the
             // html path is what is shown. Sorting then reversing gives descending ordinal order,
             // so "b.html" comes before "a.html".
-            var swfNames = GetFileList(_adFilesDir, new string[] { ".html", ".htm" });
-            var otherNames = GetFileList(_adFilesDir, new string[] { ".swf" });
+            var htmlNames = GetFileList(_adFilesDir, new string[] { ".html", ".htm" });
+            var swfNames = GetFileList(_adFilesDir, new string[] { ".swf" });
             var list = new List<string>();
 
-            string swfName;
+            string htmlName;
             bool isFind;
-            foreach (string name in swfNames)
+            foreach (string name in htmlNames)
             {
-                swfName = System.IO.Path.GetFileNameWithoutExtension(name);
+                htmlName = System.IO.Path.GetFileNameWithoutExtension(name);
                 isFind = false;
-                foreach (string oName in otherNames)
+                foreach (string swfFile in swfNames)
                 {
-                    string otherSwfName = Path.GetFileNameWithoutExtension(oName);
-                    if (string.Compare(swfName, otherSwfName, true) == 0)
+                    string swfName = Path.GetFileNameWithoutExtension(swfFile);
+                    if (string.Compare(htmlName, swfName, true) == 0)
                     {
                         isFind = true;
                         break;

@@ -30,7 +30,7 @@ namespace Evritra.Portal.Controlers
 	/// </summary>
 	public class SpController
 	{
-		private static SpController _spList = null;
+		private static SpController _controller = null;
 		private static object _objLock = new object();
 		public event EventHandler SpListChanged;
 		public event EventHandler<GotPromptTextsEventArgs> GotPromptTexts;
@@ -44,17 +44,17 @@ namespace Evritra.Portal.Controlers
 		/// </summary>
 		public static SpController GetInstance()
 		{
-			if (_spList == null)
+			if (_controller == null)
 			{
 				lock (_objLock)
 				{
-					if (_spList == null)
+					if (_controller == null)
 					{
-						_spList = new SpController();
+						_controller = new SpController();
 					}
 				}
 			}
-			return _spList;
+			return _controller;
 		}
 		/// <summary>
 		/// The constructor throws FileNotFoundException when SpList.xml is absent, so GetInstance
@@ -186,7 +186,7 @@ namespace Evritra.Portal.Controlers
 					{
 						// SpInfo is a class, so ref is not needed; the update applies to the
 						// shared object in Items.
-						CopySpecailProperties(spInfoServer, ref spInfoLocal);
+						CopySpecialProperties(spInfoServer, ref spInfoLocal);
 					}
 				}
 				
@@ -438,7 +438,7 @@ namespace Evritra.Portal.Controlers
 			}
 
 			Logger.GetInstance().WriteLog(LogType.Info, "[SP控制器]获取PortalServer服务器SP列表...");
-			SpInfo[] portSpList = ServiceVisitor.GetPortalServerSerivceInfoList();
+			SpInfo[] portSpList = ServiceVisitor.GetPortalServerServiceInfoList();
 
 			if (portSpList == null || portSpList.Length == 0)
 			{
@@ -457,7 +457,7 @@ namespace Evritra.Portal.Controlers
 				}
 				else
 				{
-					CopySpecailProperties(portSp, ref spInfo);
+					CopySpecialProperties(portSp, ref spInfo);
 					spList[i] = spInfo;
 				}
 			}
@@ -479,7 +479,7 @@ namespace Evritra.Portal.Controlers
 		/// ServiceId, ServiceName and UserOrderIndex are kept; UserVisible is forced to true and
 		/// IconPath is derived from the id.
 		/// </summary>
-		private void CopySpecailProperties(SpInfo src, ref SpInfo dest)
+		private void CopySpecialProperties(SpInfo src, ref SpInfo dest)
 		{
 			dest.Status = src.Status;
 			dest.LeftPromptTimes = src.LeftPromptTimes;

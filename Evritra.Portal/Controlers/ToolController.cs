@@ -26,7 +26,7 @@ namespace Evritra.Portal.Controlers
         /// </summary>
         public const int ItemCount = 6;
 
-        private static ToolController _toolList = null;
+        private static ToolController _controller = null;
 
         private string _userSettingFullPath;
         private string _defaultSettingFullPath;
@@ -35,17 +35,17 @@ namespace Evritra.Portal.Controlers
 
         public static ToolController GetInstance()
         {
-            if (_toolList == null)
+            if (_controller == null)
             {
                 lock (_objLock)
                 {
-                    if(_toolList == null)
+                    if(_controller == null)
                     {
-                        _toolList = new ToolController();
+                        _controller = new ToolController();
                     }
                 }
             }
-            return _toolList;
+            return _controller;
         }
 
         /// <summary>

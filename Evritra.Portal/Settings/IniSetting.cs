@@ -286,16 +286,16 @@ namespace Evritra.Portal.Settings
                         }
                         else
                         {
-                            int equitIndex = line.IndexOf('=');
+                            int equalIndex = line.IndexOf('=');
                             // A key needs a non-empty name before '=' and an open section. Lines
                             // before any header, or lines without '=', are skipped, and their
                             // pending comment carries over to the next entry.
-                            if (equitIndex > 0 && !string.IsNullOrEmpty(section))
+                            if (equalIndex > 0 && !string.IsNullOrEmpty(section))
                             {
-                                string key = line.Substring(0, equitIndex).Trim();
+                                string key = line.Substring(0, equalIndex).Trim();
                                 // The value is everything after the first '=', so later '=' signs
                                 // stay in the value.
-                                string value = line.Substring(equitIndex + 1).Trim();
+                                string value = line.Substring(equalIndex + 1).Trim();
                                 AddOrUpdateItem(section, key, value, comment);
                                 comment = string.Empty;
                             }
