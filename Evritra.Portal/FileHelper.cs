@@ -33,8 +33,7 @@ namespace Evritra.Portal
         {
             try
             {
-                var content = File.ReadAllText(file, Encoding.UTF8);
-                return content;
+                return File.ReadAllText(file, Encoding.UTF8);
             }
             catch (Exception ex)
             {

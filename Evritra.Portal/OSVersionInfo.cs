@@ -40,7 +40,7 @@ namespace Evritra.Portal
         private static OSVersion GetVersion(OperatingSystem os)
         {
             Version v = os.Version;
-            switch ((OSPlatformId)(int)os.Platform)
+            switch ((OSPlatformId)os.Platform)
             {
                 case OSPlatformId.Win32s:
                     return OSVersion.Win32s;

@@ -143,9 +143,7 @@ namespace Evritra.Portal
                     XmlNode retNode = service.GetUserInfo(soStr);
                     Logger.GetInstance().WriteLog(LogType.Debug, "MessageAPI.GetUserInfo Result: {0}", retNode.InnerXml);
 
-                    SpInfo[] datas = XmlObjectParser.ParseXml<SpInfo>(retNode);
-
-                    return datas;
+                    return XmlObjectParser.ParseXml<SpInfo>(retNode);
                 }
             }
             catch (Exception e)

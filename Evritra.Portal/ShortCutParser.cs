@@ -119,8 +119,7 @@ namespace Evritra.Portal
         private string GetDesktopFile(string shortCutFile)
         {
             string dir = Path.GetDirectoryName(shortCutFile);
-            string desFile= Path.Combine(dir, DesktopFileName);
-            return desFile;
+            return Path.Combine(dir, DesktopFileName);
         }
 
         #region IDisposable Members

@@ -11,7 +11,7 @@ namespace Evritra.Portal
             System.Xml.XmlDocument document = new System.Xml.XmlDocument();
             document.XmlResolver = null;
             document.Load(xmlfile);
-            return ParseXml<T>((System.Xml.XmlNode)document);
+            return ParseXml<T>(document);
         }
 
         /// <summary>
@@ -78,8 +78,7 @@ namespace Evritra.Portal
         {
             // NonPublic is included so types with a private or internal parameterless constructor
             // can still be created.
-            object instance = type.InvokeMember(null, System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.CreateInstance, null, null, null);
-            return instance;
+            return type.InvokeMember(null, System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.CreateInstance, null, null, null);
         }
 
         private static System.Reflection.PropertyInfo GetPropertyInfo(System.Type type, string mappingName)

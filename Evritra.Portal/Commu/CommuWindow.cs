@@ -352,7 +352,7 @@ namespace Evritra.Portal.Commu
                 ptrCopyDataStruct = Marshal.AllocHGlobal(Marshal.SizeOf(cdata));
                 Marshal.StructureToPtr(cdata, ptrCopyDataStruct, false);
 
-                var ret = Win32Api.SendMessage(calendar, Win32Api.WM_COPYDATA, IntPtr.Zero, ptrCopyDataStruct);
+                Win32Api.SendMessage(calendar, Win32Api.WM_COPYDATA, IntPtr.Zero, ptrCopyDataStruct);
             }
             catch (Exception ex)
             {

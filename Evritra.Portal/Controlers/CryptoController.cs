@@ -40,8 +40,7 @@ namespace Evritra.Portal.Controlers
         /// </summary>
         private CryptoController()
         {
-            bool needUpdateNewKey = NeedUpdateNewKey();
-            if (needUpdateNewKey)
+            if (NeedUpdateNewKey())
             {
                 CanUseEncrypt = UpdateNewKey();
             }

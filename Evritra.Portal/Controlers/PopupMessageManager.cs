@@ -78,7 +78,7 @@ namespace Evritra.Portal.Controlers
             // This setting is used directly as milliseconds, while PopupMessageCheckInterval below
             // is multiplied by 1000. A value of zero or less falls back to 10 seconds.
             if (AppSetting.PopupServerMessageInterval > 0)
-            { _timerPopupMessage.Interval = (double)AppSetting.PopupServerMessageInterval; }
+            { _timerPopupMessage.Interval = AppSetting.PopupServerMessageInterval; }
             else { _timerPopupMessage.Interval = 10 * 1000; }
             _timerPopupMessage.Elapsed += new System.Timers.ElapsedEventHandler(this.TimerPopupMessage_Elapsed);
             _timerPopupMessage.Start();

@@ -143,8 +143,7 @@ namespace Evritra.Portal.Settings
                 string logLevelStr = IniSetting.ReadSettingString("system", "LogLevel", "Info");
                 // The parse is case-insensitive, so "debug" and "Debug" both work. An unknown name
                 // throws ArgumentException to the caller rather than falling back to Info.
-                LogLevel level = (LogLevel)Enum.Parse(typeof(LogLevel), logLevelStr, true);
-                return level;
+                return (LogLevel)Enum.Parse(typeof(LogLevel), logLevelStr, true);
             }
         }
 
@@ -269,13 +268,13 @@ namespace Evritra.Portal.Settings
         public static int PopupMessageCheckInterval
         {
             get { return IniSetting.ReadSettingInt("system", "PopupMessageCheckInterval"); }
-            set { IniSetting.WriteSetting("system", "PopupMessageCheckInterval", (int)value); }
+            set { IniSetting.WriteSetting("system", "PopupMessageCheckInterval", value); }
         }
 
         public static int PopupServerMessageInterval
         {
             get { return IniSetting.ReadSettingTimeInterval("system", "PopupServerMessageInterval"); }
-            set { IniSetting.WriteSetting("system", "PopupServerMessageInterval", (int)value); }
+            set { IniSetting.WriteSetting("system", "PopupServerMessageInterval", value); }
         }
 
         public static string PortalServerRoot
@@ -286,7 +285,7 @@ namespace Evritra.Portal.Settings
         public static int CurrentSkinStyle
         {
             get { return IniSetting.ReadSettingInt("system", "CurrentSkinStyle"); }
-            set { IniSetting.WriteSetting("system", "CurrentSkinStyle", (int)value); }
+            set { IniSetting.WriteSetting("system", "CurrentSkinStyle", value); }
         }
 
         public static string CurrentSkinImage

@@ -12,27 +12,21 @@ namespace Evritra.Portal.Settings
 		{
 			get
 			{
-				string str = IniSetting.ReadSettingString("nsp", "ServerURL");
-
-				return str;
+				return IniSetting.ReadSettingString("nsp", "ServerURL");
 			}
 		}
 		public static string ClientType
 		{
 			get
 			{
-				string str = IniSetting.ReadSettingString("nsp", "ClientType");
-
-				return str;
+				return IniSetting.ReadSettingString("nsp", "ClientType");
 			}
 		}
 		public static string ClientVersion
 		{
 			get
 			{
-				string str = IniSetting.ReadSettingString("nsp", "ClientVersion");
-
-				return str;
+				return IniSetting.ReadSettingString("nsp", "ClientVersion");
 			}
 		}
 	}
